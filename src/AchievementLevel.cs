@@ -1,0 +1,27 @@
+using UnityEngine;
+using TMPro;
+using System;
+using GameEnumsNameSpace;
+
+#region Main Game Code
+
+
+/// <summary>
+/// Serializable lets Unity save and edit tiers inside other objects.
+/// </summary>
+[Serializable]
+public class AchievementLevel
+{
+
+public int Goal;
+
+public int Reward;
+
+
+
+
+}
+
+
+
+#endregion Main Game Code

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// HUD used during cutscenes, with no behaviour beyond HudBase.
+/// </summary>
+public class CutSceneHud : HudBase
+{
+
+}

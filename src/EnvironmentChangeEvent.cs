@@ -1,0 +1,4 @@
+/// <summary>
+/// Handlers get the EnvironmentType passed as newEnvironmentType as their only argument.
+/// </summary>
+public delegate void EnvironmentChangeEvent(EnvironmentType newEnvironmentType);

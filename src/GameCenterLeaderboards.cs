@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+/// <summary>
+/// Holds only a flag that nothing here reads.
+/// </summary>
+public class GameCenterLeaderboards : MonoBehaviour {
+
+    bool isFromStart = false;
+}

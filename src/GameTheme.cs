@@ -1,0 +1,8 @@
+/// <summary>
+/// Standard is 0, so an unset GameTheme field reads as Standard.
+/// </summary>
+public enum GameTheme
+{
+    Standard,
+    Christmas
+}
