@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 using System;
-using GameEnumsNameSpace;
 
 #region Main Game Code
 

@@ -615,7 +615,7 @@ public class CharacterPlayer : Character
                 Game.Audio.PlayAudio("Death", "Burn");
             }
         }
-        else if(collider is CharacterButcher)
+        else if(collider is CharacterEnemy)
         {
             // Falls, then freezes and rebinds the animator before hiding the body. The butcher
             // then carries the pig off.

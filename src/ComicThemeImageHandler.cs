@@ -11,7 +11,7 @@ public class ComicThemeImageHandler : MonoBehaviour
     /// </summary>
     void Start()
     {
-        if (Game.Manager.Session.gameTheme == GameTheme.Default)
+        if (Game.Manager.Session.gameTheme == GameTheme.Standard)
         {
             GetComponent<Image>().sprite = this.Default;
         }

@@ -12,7 +12,7 @@ public class ComicsThemeTextHandler : MonoBehaviour
     /// </summary>
     void Start()
     {
-        if (Game.Manager.Session.gameTheme == GameTheme.Default)
+        if (Game.Manager.Session.gameTheme == GameTheme.Standard)
         {
             GetComponent<TextMeshProUGUI>().text = this.Default;
         }

@@ -7,4 +7,9 @@ using UnityEngine.SocialPlatforms;
 public class GameCenterLeaderboards : MonoBehaviour {
 
     bool isFromStart = false;
+
+    public void ShowLeaderboard()
+    {
+        Social.ShowLeaderboardUI();
+    }
 }

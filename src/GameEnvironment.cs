@@ -93,8 +93,8 @@ public class GameEnvironment : EnvironmentManagerBase {
 
 
 	public CharacterType SelectedCharacter {
-		// Balanced maps to Calm.
-		get { return (CharacterType)(_selectedCharacter == CharacterType.Balanced ? CharacterType.Calm : _selectedCharacter); 	}	// automatically calls Balanced -> Calm (which is default in character prefab)
+		// None maps to FarmPig.
+		get { return (CharacterType)(_selectedCharacter == CharacterType.None ? CharacterType.FarmPig : _selectedCharacter); 	}	// an unset selection gives FarmPig (the default character, owned by a new save)
 	}
 	
 	private CharacterEnemy _butcher;
@@ -127,6 +127,7 @@ public class GameEnvironment : EnvironmentManagerBase {
 		 
 
 		base.Awake();
+		Game.Events.OnEnvironmentChange += OnEnvironmentChanged;
 		RoomGenerationIndexing = new ActiveGameRoomIndexing();
 		ActiveGameIndexing = new ActiveGameRoomIndexing();
 		
@@ -1246,9 +1247,9 @@ public class GameEnvironment : EnvironmentManagerBase {
 			{
 				var currentLevelOfAchievement = Game.Manager.Data.AchievementData.GetAchievementData(achievement.id, levelIndex);
 			
-				// Only Locked levels are checked, so each level switches to CollectedButNotClaimed
+				// Only NotColected levels are checked, so each level switches to CollectedButNotClaimed
 				// and notifies once. This runs on every coin and every room change.
-				if (currentLevelOfAchievement.state == AchievementState.Locked)
+				if (currentLevelOfAchievement.state == AchievementState.NotColected)
 				{
 					bool currentTaskIsReached = false;
 				

@@ -9,7 +9,7 @@ public class ThemeAssetSpriteHandler : MonoBehaviour
     void Start()
     {
         // Any theme other than these two leaves the Image sprite unchanged.
-        if (Game.Manager.Session.gameTheme == GameTheme.Default)
+        if (Game.Manager.Session.gameTheme == GameTheme.Standard)
         {
             GetComponent<Image>().sprite = Default;
         }

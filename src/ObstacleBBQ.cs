@@ -1,0 +1,7 @@
+public class ObstacleBBQ : Obstacle
+{
+	public override DeathReason GetDeathReason()
+	{
+		return DeathReason.BBQ;
+	}
+}

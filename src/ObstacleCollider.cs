@@ -1,0 +1,4 @@
+public class ObstacleCollider : WorldObject
+{
+	public WorldObject ReferencedObject;
+}

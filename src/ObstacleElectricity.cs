@@ -1,0 +1,7 @@
+public class ObstacleElectricity : Obstacle
+{
+	public override DeathReason GetDeathReason()
+	{
+		return DeathReason.Electricity;
+	}
+}

@@ -1,0 +1,7 @@
+public class ObstacleGrinder : Obstacle
+{
+	public override DeathReason GetDeathReason()
+	{
+		return DeathReason.Grinder;
+	}
+}

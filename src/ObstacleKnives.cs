@@ -1,0 +1,7 @@
+public class ObstacleKnives : Obstacle
+{
+	public override DeathReason GetDeathReason()
+	{
+		return DeathReason.Knives;
+	}
+}

@@ -1,0 +1,7 @@
+public class ObstacleSaw : Obstacle
+{
+	public override DeathReason GetDeathReason()
+	{
+		return DeathReason.Saw;
+	}
+}

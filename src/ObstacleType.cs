@@ -1,0 +1,11 @@
+public enum ObstacleType
+{
+	None,
+	BBQ,
+	ColdSteam,
+	SnowFlake,
+	Electricity,
+	Grinder,
+	Knives,
+	Saw
+}

@@ -1,0 +1,7 @@
+public enum PowerupType
+{
+	None,
+	Magnet,
+	Shield,
+	IceBlock
+}

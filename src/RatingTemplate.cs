@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class RatingTemplate
+{
+	public string Text;
+	public Color color;
+}

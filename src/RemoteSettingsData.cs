@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// Settings stored as JSON under Game.GameSettingsId.
+/// </summary>
+[Serializable]
+public class RemoteSettingsData
+{
+	public bool FullAdsAndroid;
+}

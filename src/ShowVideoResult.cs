@@ -1,0 +1,6 @@
+public enum ShowVideoResult
+{
+	Watched,
+	NotWatched,
+	AdNotLoaded
+}

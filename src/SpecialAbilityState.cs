@@ -1,0 +1,6 @@
+public enum SpecialAbilityState
+{
+	ReadyToActivate,
+	Active,
+	OnCooldown
+}

@@ -1,0 +1,5 @@
+public enum State
+{
+	Off,
+	On
+}
