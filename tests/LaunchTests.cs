@@ -51,11 +51,11 @@ public class LaunchTests : SceneTest
 	{
 		// The gift collected today leaves the notifications and rate-us popups due; only the first opens.
 		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.TotalGamesPlayed = 3; });
-		Launch();
+		GameObject scene = Launch();
 		Assert.True(Game.Popups.GetPopup<PopupAllowNotificaitons>().isOpen);
 		Assert.False(Game.Popups.GetPopup<PopupRateUs>().isOpen);
 
-		Click(GameObject.FindObjectOfType<PopupManager>().gameObject, "No");
+		Click(scene, "No");
 		Assert.True(Game.Popups.GetPopup<PopupRateUs>().isOpen);
 		AssertNoErrors();
 	}
