@@ -6,9 +6,6 @@ public class AudioSourcePlayer : MonoBehaviour
 
 	public void Play()
 	{
-		if (Game.Manager.Data.SoundState)
-		{
-			source.Play();
-		}
+		source.Play();
 	}
 }
