@@ -339,9 +339,9 @@ public static class GameScene
 		return Child(parent, name, active).AddComponent<T>();
 	}
 
-	public static TextMeshProUGUI Text(Transform parent, string name, string text = "")
+	public static TextMeshProUGUI Text(Transform parent, string name, string text = "", bool active = true)
 	{
-		TextMeshProUGUI label = Add<TextMeshProUGUI>(parent, name);
+		TextMeshProUGUI label = Add<TextMeshProUGUI>(parent, name, active);
 		label.text = text;
 		return label;
 	}

@@ -77,13 +77,6 @@ public static class GameSceneUI
 		return GameScene.Add<Image>(parent, name, active);
 	}
 
-	static TextMeshProUGUI Text(Transform parent, string name, bool active)
-	{
-		TextMeshProUGUI text = GameScene.Text(parent, name, name);
-		text.gameObject.SetActive(active);
-		return text;
-	}
-
 	static Animator Anim(GameObject go, float length = 1f, params (float, string)[] events)
 	{
 		return go.AddComponent<Animator>().AddState("Default", length, false, events);
@@ -274,7 +267,7 @@ public static class GameSceneUI
 		popup.timer = GameScene.Text(s, "Timer");
 		popup.NormalCotainer = GameScene.Child(s, "Offer");
 		Transform offer = popup.NormalCotainer.transform;
-		popup.WatchAVideoContainer = Text(offer, "WatchVideo", false).gameObject;
+		popup.WatchAVideoContainer = GameScene.Text(offer, "WatchVideo", "WatchVideo", false).gameObject;
 		popup.UseCoinsContainer = GameScene.Child(offer, "UseCoins", false);
 		popup.coinAmount = GameScene.Text(popup.UseCoinsContainer.transform, "Price");
 		GameScene.Button(offer, "Continue", popup.OnContinue);
@@ -306,7 +299,7 @@ public static class GameSceneUI
 		CoinContainerAniamtions coins = GameScene.Add<CoinContainerAniamtions>(s, "CoinContainer");
 		coins.coinsText = GameScene.Text(coins.transform, "Coins");
 		coins.coinObj = Img(coins.transform, "Coin").gameObject;
-		coins.doubleCoinsContainer = new[] { Text(coins.transform, "x2", false).gameObject };
+		coins.doubleCoinsContainer = new[] { GameScene.Text(coins.transform, "x2", "x2", false).gameObject };
 		Anim(coins.gameObject, 0.5f, (0.5f, "StartCountingCoins"));
 		popup.CoinContainer = coins;
 
@@ -318,7 +311,7 @@ public static class GameSceneUI
 		popup.ContinueContainer = GameScene.Add<ContinueContainer>(s, "ContinueContainer");
 		Anim(popup.ContinueContainer.gameObject);
 		GameScene.Button(popup.ContinueContainer.transform, "Restart", popup.OnRestart);
-		popup.DownloadTextObj = Text(s, "DownloadText", false).gameObject;
+		popup.DownloadTextObj = GameScene.Text(s, "DownloadText", "DownloadText", false).gameObject;
 		popup.NoAdsPopup = UiButton(s, "NoAds", u => u.OnNoAds).gameObject;
 		popup.NoAdsPopup.AddComponent<CanvasGroup>();
 		popup.HomeButton = GameScene.Button(s, "Home", popup.OnExitToMenu).gameObject.AddComponent<CanvasGroup>();
@@ -393,8 +386,7 @@ public static class GameSceneUI
 		hud.chatCtrl = chat;
 
 		hud.tutorialCtrl = GameScene.Add<TutorialCtrl>(t, "Tutorial");
-		hud.tutorialCtrl.TutorialHint = GameScene.Text(hud.tutorialCtrl.transform, "SwipeHint", "Swipe to run").gameObject;
-		hud.tutorialCtrl.TutorialHint.SetActive(false);
+		hud.tutorialCtrl.TutorialHint = GameScene.Text(hud.tutorialCtrl.transform, "SwipeHint", "Swipe to run", false).gameObject;
 
 		GameNotificationCtrl notes = GameScene.Add<GameNotificationCtrl>(t, "Notifications");
 		notes.normalTextPivot = NotePivot(notes, "Notification");
@@ -441,7 +433,7 @@ public static class GameSceneUI
 		GameCoinsCtrl coins = refs.gameCoins = GameScene.Add<GameCoinsCtrl>(t, "GameCoins");
 		coins.GameCoins = stats.Coins;
 		coins.TextUpdator = GameScene.Text(coins.transform, "Coins", "0").gameObject.AddComponent<IntTextValue>();
-		coins.doubleIndicator = Text(coins.transform, "x2", false);
+		coins.doubleIndicator = GameScene.Text(coins.transform, "x2", "x2", false);
 		Listen(coins.gameObject, stats.Coins, coins.OnCoinsChanged);
 
 		TimerController timer = refs.timerCtrl = GameScene.Add<TimerController>(t, "PowerupTimer");
@@ -480,8 +472,7 @@ public static class GameSceneUI
 		coins.CoinPrefab.AddComponent<Image>();
 
 		overlay.InappLoading = GameScene.Child(t, "InappLoading", false);
-		overlay.HelperOverlay = GameScene.Text(t, "HelperOverlay", "Swipe to move").gameObject;
-		overlay.HelperOverlay.SetActive(false);
+		overlay.HelperOverlay = GameScene.Text(t, "HelperOverlay", "Swipe to move", false).gameObject;
 		overlay.NewVersion = GameScene.Child(t, "NewVersion", false);
 		GameScene.Text(overlay.NewVersion.transform, "Message", "A new version is available");
 		UiButtons(overlay.NewVersion.transform, ("Update", u => u.GetNewVersion), ("NotNow", u => u.GetNewVersionNotNow));
