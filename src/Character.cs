@@ -46,6 +46,7 @@ public class Character : WorldObject
 
 	protected virtual void OnCharacterReachedMiddle()
 	{
+		Game.EnvironmentGame.OnCharacterReachedMiddle();
 	}
 
 	public virtual void SetTarget(Room start, Room end, int endStep, Vector3 targetPos, bool easeIn, bool easeOut)

@@ -19,7 +19,7 @@ public class ElementCoin : Element
 
 	/// <summary>
 	/// After the delay the coin flies from startPosition to the target, taking longer the farther it
-	/// is, then hides.
+	/// is, then goes back to the pool.
 	/// </summary>
 	public void Collect(Transform target, Vector3 startPosition, float distance, float delay)
 	{
@@ -36,6 +36,6 @@ public class ElementCoin : Element
 			transform.position = Vector3.Lerp(startPosition, target.position, time / duration);
 			yield return null;
 		}
-		gameObject.SetActive(false);
+		Game.Manager.ActivePrefabs.DisableCoin(this);
 	}
 }

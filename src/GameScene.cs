@@ -27,7 +27,7 @@ public static class GameScene
 		system.debugContainer = LoadData<DebugContainer>("DebugContainer");
 
 		BuildManager(root.transform, prefabs, session, system);
-		BuildConstants(root.transform);
+		BuildConstants(root.transform, prefabs);
 		BuildServices(root.transform, session, system);
 		BuildAudio(root.transform);
 		BuildGame(root.transform, session);
@@ -180,12 +180,12 @@ public static class GameScene
 		return butcher;
 	}
 
-	private static void BuildConstants(Transform root)
+	private static void BuildConstants(Transform root, Transform prefabs)
 	{
 		GameConstants constants = Add<GameConstants>(root, "GameConstants");
 		constants.BalancingData = LoadData<GameBalanceData>("GameBalanceData");
 		constants.PrefabDatabase = ScriptableObject.CreateInstance<GamePrefabDatabase>();
-		constants.PrefabDatabase.Floors = new List<FloorData>();
+		constants.PrefabDatabase.Floors = GameSceneRooms.Floors(prefabs);
 		constants.achievementCoinCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
 
 		constants.CoinSpotParentShort = Child(constants.transform, "CoinSpotsShort").transform;

@@ -387,6 +387,8 @@ public static class GameSceneUI
 
 		hud.tutorialCtrl = GameScene.Add<TutorialCtrl>(t, "Tutorial");
 		hud.tutorialCtrl.TutorialHint = GameScene.Text(hud.tutorialCtrl.transform, "SwipeHint", "Swipe to run", false).gameObject;
+		hud.tutorialCtrl.Arrow = hud.tutorialCtrl.TutorialHint.AddComponent<DirectionArrowCtrl>();
+		hud.tutorialCtrl.Arrow.ArrowObj = RectChild(hud.tutorialCtrl.TutorialHint.transform, "Arrow").AddComponent<Image>();
 
 		GameNotificationCtrl notes = GameScene.Add<GameNotificationCtrl>(t, "Notifications");
 		notes.normalTextPivot = NotePivot(notes, "Notification");

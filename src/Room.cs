@@ -218,8 +218,8 @@ public class Room : WorldObject
     }
 
     /// <summary>
-    /// The very first room takes no index and does not advance the shared counter, so the first
-    /// generated room after it gets the counter's starting values.
+    /// The very first room takes no index and does not advance the shared counter; RoomCtrl
+    /// counts it.
     /// </summary>
     public virtual void Setup(GameStage stage, GameFloor floor, Direction next, bool isTutorialRoom, bool isVeryFirst)
     {

@@ -1,11 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The swipe hint of the game tutorial; it shows only while the run's tutorial is active.
+/// The swipe hint of the game tutorial, pointing the way out of the current room; it shows only
+/// while the run's tutorial is active.
 /// </summary>
 public class TutorialCtrl : MonoBehaviour
 {
 	public GameObject TutorialHint;
+	public DirectionArrowCtrl Arrow;
 	public bool tutorialIsActive;
 
 	public void TryShowTutorial()
@@ -16,6 +18,7 @@ public class TutorialCtrl : MonoBehaviour
 		}
 		tutorialIsActive = true;
 		TutorialHint.SetActive(true);
+		Arrow.ChangedDirection(Game.EnvironmentGame.RoomController.PrimaryRoom.NextDirection);
 	}
 
 	public void HideTutorial()
