@@ -62,7 +62,8 @@ public static class Program
 		GameEnvironment game = Game.EnvironmentGame;
 		if (Game.Manager.Session.CurrentEnvironment == EnvironmentType.Game && game.RoomController.PrimaryRoom != null)
 			Console.WriteLine("room " + game.Stats.Rooms.Value + " (floor " + game.ActiveGameIndexing.floorIndexing + ", stage " + game.ActiveGameIndexing.stageIndexing
-				+ "), " + game.RoomController.PrimaryRoom.GetType().Name + ", way out " + game.RoomController.PrimaryRoom.NextDirection + ", coins " + game.Stats.Coins.Value);
+				+ "), " + game.RoomController.PrimaryRoom.GetType().Name + ", way out " + game.RoomController.PrimaryRoom.NextDirection + ", coins " + game.Stats.Coins.Value
+				+ string.Concat(game.RoomController.PrimaryRoom.GeneratedObstacles.Select(o => ", " + o.GetType().Name + (o.isDangerous ? " dangerous" : " safe"))));
 		foreach (Popup popup in Game.Popups.AllPopups.Where(p => p.Canvas.gameObject.activeInHierarchy))
 			Console.WriteLine("popup " + popup.GetType().Name);
 		foreach (TextMeshProUGUI text in scene.GetComponentsInChildren<TextMeshProUGUI>().Where(t => t.text != ""))

@@ -45,9 +45,11 @@ public static class GameSceneRooms
 	static GameObject Obstacle<T>(Transform prefabs) where T : Obstacle
 	{
 		T obstacle = GameScene.Add<T>(prefabs, typeof(T).Name, false);
-		ObstacleCollider hit = GameScene.Add<ObstacleCollider>(obstacle.transform, "Collider", false);
+		ObstacleCollider hit = obstacle.DangerCollider = GameScene.Add<ObstacleCollider>(obstacle.transform, "Collider", false);
 		hit.ReferencedObject = obstacle;
-		hit.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		BoxCollider box = hit.gameObject.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(4f, 3f, 1f);
 		return obstacle.gameObject;
 	}
 

@@ -7,31 +7,40 @@ using Xunit;
 /// <summary>
 /// A run from the start: the pig is swiped from room to room as a player does.
 /// </summary>
-public class RunTests : SceneTest
+public abstract class RunTest : SceneTest
 {
-	private GameEnvironment game => Game.EnvironmentGame;
-	private Room Primary => game.RoomController.PrimaryRoom;
-	private Vector3 Pig => game.CurrentCharacter.transform.position;
+	protected static GameEnvironment game => Game.EnvironmentGame;
+	protected static Room Primary => game.RoomController.PrimaryRoom;
+	protected static Vector3 Pig => game.CurrentCharacter.transform.position;
 
-	// A save with nothing due in the menu, so Play starts the run at once.
-	private GameObject StartRun(System.Action beforePlay = null)
+	// A save with nothing due in the menu, so Play starts the run at once; the level design and the
+	// run's settings can be changed before its rooms are made.
+	protected GameObject StartRun(System.Action<StageDesignData> design = null, System.Action<GameSaveData> save = null)
 	{
 		Random.InitState(7);
-		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; });
+		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; save?.Invoke(d); });
 		GameObject scene = Launch();
-		beforePlay?.Invoke();
-		Click(scene, "Play", 5f);
+		Click(scene, "Play", 0f);
+		design?.Invoke(Game.Constants.BalancingData.LevelDesign);
+		PlayerLoop.Run(5f);
 		return scene;
 	}
 
-	private static void Swipe(Direction direction, float seconds = 2.2f)
+	// As a player does, it waits until the hazards of the pig's room are safe for long enough to pass.
+	protected static void Swipe(Direction direction, float seconds = 2.2f)
 	{
+		for (int frame = 0; frame < 300 && Game.EnvironmentGame.RoomController.PrimaryRoom.GeneratedObstacles.Any(o => o.isDangerous || o.PhaseTimeLeft < 0.8f); frame++)
+			PlayerLoop.Frame(1f / 60f);
+
 		Vector3 way = GameUtility.GetTargetPosition(300f, direction);
 		Vector2 centre = new Vector2(540f, 960f);
 		Input.Swipe(centre, centre + new Vector2(way.x, way.z));
 		PlayerLoop.Run(seconds);
 	}
+}
 
+public class RunTests : RunTest
+{
 	[Fact]
 	public void PlayCarriesThePigThroughTheRoomsItIsSwipedOutOf()
 	{
@@ -99,7 +108,7 @@ public class RunTests : SceneTest
 	[Fact]
 	public void ALongRoomIsCrossedStepByStep()
 	{
-		StartRun(() => Game.Constants.BalancingData.LevelDesign.AllFloors[0].AllStages[0].IncludeLongRoom = true);
+		StartRun(d => d.AllFloors[0].AllStages[0].IncludeLongRoom = true);
 		while (!(game.RoomController.SecondaryRoom is RoomLong))
 			Swipe(Primary.NextDirection);
 
