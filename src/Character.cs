@@ -68,10 +68,14 @@ public class Character : WorldObject
 		return speed;
 	}
 
+	/// <summary>
+	/// Puts the character in a new run, no longer caught.
+	/// </summary>
 	public void SetupCharacter(Transform parent, Vector3 position)
 	{
 		transform.SetParent(parent);
 		transform.position = position;
+		isCought = false;
 		gameObject.SetActive(true);
 	}
 

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps one requested interstitial until it is shown. Show without a loaded ad requests one and
-/// reports AdNotLoaded at once.
+/// reports AdNotLoaded at once. Between runs one is due once the session has played
+/// GameConstants.maxAdsPerGame runs without an ad, unless ads were bought off.
 /// </summary>
 [RequireComponent(typeof(FyberManager))]
 public class FyberInterstitial : MonoBehaviour
@@ -12,17 +13,31 @@ public class FyberInterstitial : MonoBehaviour
 
 	public Ad interstitialAd;
 	System.Action<ShowVideoResult> interstitialCallback;
+	bool showWhenAvailable;
 
 	private void Awake()
 	{
 		Manager = GetComponent<FyberManager>();
 	}
 
+	/// <summary>
+	/// Without loadAsync the due interstitial is shown as soon as it is available.
+	/// </summary>
 	public void RequestInterstitialIfHasTo(bool loadAsync)
 	{
+		if (Game.Manager.Data.NoAdsPurchased || Game.Manager.Session.timeForAdCounter.Value < Game.Constants.maxAdsPerGame)
+		{
+			return;
+		}
+
+		showWhenAvailable = !loadAsync;
 		if (interstitialAd == null)
 		{
 			RequestInterstitial();
+		}
+		else if (showWhenAvailable)
+		{
+			OnAdAvailable(interstitialAd);
 		}
 	}
 
@@ -53,6 +68,11 @@ public class FyberInterstitial : MonoBehaviour
 		if (ad.AdFormat == AdFormat.INTERSTITIAL)
 		{
 			interstitialAd = ad;
+			if (showWhenAvailable)
+			{
+				showWhenAvailable = false;
+				Show(null);
+			}
 		}
 	}
 
@@ -70,7 +90,8 @@ public class FyberInterstitial : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The ad is used up whatever the result, so the next show needs a new request.
+	/// The ad is used up whatever the result, so the next show needs a new request, and the session
+	/// starts counting runs without an ad again.
 	/// </summary>
 	public void OnAdFinished(AdResult result)
 	{
@@ -79,6 +100,7 @@ public class FyberInterstitial : MonoBehaviour
 			return;
 		}
 		interstitialAd = null;
+		Game.Manager.Session.timeForAdCounter.Value = 0;
 		Report(result.Status == AdStatus.OK ? ShowVideoResult.Watched : ShowVideoResult.NotWatched);
 	}
 

@@ -86,6 +86,7 @@ public class PopupContinuation : Popup {
 
     public void OnContinueForFree()
     {
+        useTimer = false;
         ContinueGameWhenAllDone();
     }
 

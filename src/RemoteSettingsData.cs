@@ -6,5 +6,5 @@ using System;
 [Serializable]
 public class RemoteSettingsData
 {
-	public bool FullAdsAndroid;
+	public bool FullAdsAndroid = true;
 }
