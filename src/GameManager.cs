@@ -175,6 +175,7 @@ public class GameManager : MonoBehaviour
 		{
 			Data.NoAdsPurchased = true;
 			Game.Save(Data);
+			FyberManager.Instance.Banner.SetBannerState(false);
 		}
 	}
 
