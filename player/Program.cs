@@ -24,10 +24,13 @@ public static class Program
 			{
 				case "click":
 					Button button = scene.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name == arg && b.IsInteractable());
-					if (button == null)
-						Console.WriteLine("no active button " + arg);
-					else
+					Toggle toggle = scene.GetComponentsInChildren<Toggle>().FirstOrDefault(t => t.name == arg);
+					if (button != null)
 						button.Press();
+					else if (toggle != null)
+						toggle.isOn = !toggle.isOn;
+					else
+						Console.WriteLine("no active button " + arg);
 					PlayerLoop.Frame(FrameTime);
 					break;
 				case "swipe":

@@ -47,7 +47,8 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The first launch goes straight into the tutorial run.
+	/// The first launch goes straight into the tutorial run. A newer version in the stored settings
+	/// opens the new-version notice.
 	/// </summary>
 	private void Start()
 	{
@@ -58,6 +59,9 @@ public class GameManager : MonoBehaviour
 			Game.Overlay._Loading.LoadMenu(true);
 		else
 			Game.Overlay._Loading.LoadGame(true);
+
+		if (remoteData.NewestVersion > GameSystemData.GameVersion)
+			Game.Overlay.NewVersion.SetActive(true);
 	}
 
 	private void OnEnvironmentReady(EnvironmentType type)

@@ -208,6 +208,7 @@ public static class GameSceneUI
 	static void AchievementsInGame(Transform parent)
 	{
 		PopupAchievementsInGame popup = NewPopup<PopupAchievementsInGame>(parent, "New achievement");
+		popup.userCanCloseThisWindow = false;
 		Transform s = popup.scalerParent.transform;
 		popup.AniamationParent = GameScene.Child(s, "Achievements").transform;
 		popup.CoinAnimationFinish = GameScene.Child(s, "CoinsTarget").transform;
@@ -250,6 +251,12 @@ public static class GameSceneUI
 			.AddState("Close", 0.5f, false, (0.5f, "OnComicsFinished"));
 		popup.listener = popup.animComics.gameObject.AddComponent<ComicsAnimationListener>();
 		popup.listener.comic = popup;
+		ComicThemeImageHandler page = Img(popup.animComics.transform, "Page").gameObject.AddComponent<ComicThemeImageHandler>();
+		page.Default = new Sprite { name = "ComicsDefault" };
+		page.Christmas = new Sprite { name = "ComicsChristmas" };
+		ComicsThemeTextHandler caption = GameScene.Text(popup.animComics.transform, "Caption").gameObject.AddComponent<ComicsThemeTextHandler>();
+		caption.Default = "One of the pigs got away from the butcher!";
+		caption.Christmas = "One of the pigs got away before Christmas dinner!";
 		GameScene.Button(s, "Continue", popup.StartToCloseComic);
 		UiButton(s, "Skip", u => u.CloseComics);
 	}
@@ -257,6 +264,7 @@ public static class GameSceneUI
 	static void Continuation(Transform parent)
 	{
 		PopupContinuation popup = NewPopup<PopupContinuation>(parent, "Continue?");
+		popup.userCanCloseThisWindow = false;
 		Transform s = popup.scalerParent.transform;
 		popup.CustomAssets = assets;
 		popup.NearlyThereText = GameScene.Text(s, "NearlyThere");
@@ -280,6 +288,7 @@ public static class GameSceneUI
 	static void Result(Transform parent)
 	{
 		PopupResult popup = NewPopup<PopupResult>(parent, "Result");
+		popup.userCanCloseThisWindow = false;
 		Transform s = popup.scalerParent.transform;
 		typeof(PopupResult).GetField("GameStats", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(popup, stats);
 		popup.LightObj = GameScene.Child(s, "Light");
@@ -352,6 +361,9 @@ public static class GameSceneUI
 	{
 		HudMenu hud = GameScene.Add<HudMenu>(parent, "HudMenu");
 		Transform t = hud.transform;
+		ThemeAssetSpriteHandler logo = Img(t, "Logo").gameObject.AddComponent<ThemeAssetSpriteHandler>();
+		logo.Default = new Sprite { name = "Logo" };
+		logo.Christmas = new Sprite { name = "LogoChristmas" };
 		CoinsCtrl balance = GameScene.Add<CoinsCtrl>(t, "Balance");
 		balance.CoinImage = Img(balance.transform, "Coin").gameObject;
 		balance.CoinsText = GameScene.Text(balance.transform, "Coins");

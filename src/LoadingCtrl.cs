@@ -203,7 +203,8 @@ public class LoadingCtrl : MonoBehaviour
             Game.Audio.ChangeBackgroundMusic("Gameplay_default");
         }
 
-        FyberManager.Instance.Banner.SetBannerState(true);
+        // SetupGame has hidden the banner for the tutorial; it stays hidden there.
+        FyberManager.Instance.Banner.SetBannerState(!Game.EnvironmentGame.tutorialIsActive);
     }
 
     private void SetMenuStuff()

@@ -16,6 +16,39 @@ public class PopupManager : MonoBehaviour
 		AllPopups = new List<Popup>(GetComponentsInChildren<Popup>(true));
 	}
 
+	private void OnEnable()
+	{
+		Game.Events.AndroidBackButtonPressed += OnBackButton;
+	}
+
+	private void OnDisable()
+	{
+		Game.Events.AndroidBackButtonPressed -= OnBackButton;
+	}
+
+	/// <summary>
+	/// The back key closes the open popup if the user may close it; in a run with none open it
+	/// pauses, as the pause button does.
+	/// </summary>
+	private void OnBackButton()
+	{
+		Popup top = AllPopups.FindLast(m => m.isOpen);
+		if (top == null)
+		{
+			if (Game.Manager.Session.CurrentEnvironment == EnvironmentType.Game && !Game.EnvironmentGame.GameIsPaused && !Game.EnvironmentGame.isCought)
+				OpenPause();
+		}
+		else if (top.userCanCloseThisWindow)
+		{
+			if (top is PopupPause)
+				ClosePause();
+			else if (top is PopupComics)
+				CloseComics();
+			else
+				top.Close();
+		}
+	}
+
 	public bool PopupIsOpen
 	{
 		get { return AllPopups.Exists(m => m.isOpen); }

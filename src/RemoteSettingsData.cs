@@ -7,4 +7,5 @@ using System;
 public class RemoteSettingsData
 {
 	public bool FullAdsAndroid = true;
+	public int NewestVersion = GameSystemData.GameVersion;
 }
