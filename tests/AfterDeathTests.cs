@@ -165,6 +165,26 @@ public class AfterDeathTests : RunTest
 	}
 
 	[Fact]
+	public void TheStylishPigsRunCountsItsCoinsDouble()
+	{
+		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; d.GetCharacter(CharacterType.StylishPig).isAvailable = true; });
+		Random.InitState(7);
+		GameObject scene = Launch();
+		while (Game.EnvironmentMenu.PlatformRotator.GetActivePlatform().asignedCharacter.Type != CharacterType.StylishPig)
+			Click(scene, "Right", 2f);
+		Click(scene, "Play", 5f);
+		Swipe(Primary.NextDirection);
+		Swipe(Primary.NextDirection);
+		int coins = game.Stats.Coins.Value;
+		Assert.True(coins > 0);
+
+		Click(scene, "Pause");
+		Click(scene, "Home", 2f);
+		Assert.Equal(2 * coins, Game.Load().coins);
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void PauseStopsTheRunItsSwitchesAreSavedAndHomeLeavesIt()
 	{
 		GameObject scene = StartRun();
