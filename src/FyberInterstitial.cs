@@ -30,14 +30,14 @@ public class FyberInterstitial : MonoBehaviour
 			return;
 		}
 
-		showWhenAvailable = !loadAsync;
 		if (interstitialAd == null)
 		{
+			showWhenAvailable = !loadAsync;
 			RequestInterstitial();
 		}
-		else if (showWhenAvailable)
+		else if (!loadAsync)
 		{
-			OnAdAvailable(interstitialAd);
+			Show(null);
 		}
 	}
 
