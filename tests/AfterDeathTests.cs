@@ -10,12 +10,6 @@ public class AfterDeathTests : RunTest
 {
 	private static PopupContinuation Offer => Game.Popups.GetPopup<PopupContinuation>();
 
-	private static void WaitUntil(System.Func<bool> condition, float seconds)
-	{
-		for (float t = 0f; t < seconds && !condition(); t += 1f / 60f)
-			PlayerLoop.Frame(1f / 60f);
-	}
-
 	// Enters the next room and stands still until the butcher has caught the pig.
 	private static void Die()
 	{
@@ -167,11 +161,9 @@ public class AfterDeathTests : RunTest
 	[Fact]
 	public void TheStylishPigsRunCountsItsCoinsDouble()
 	{
-		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; d.GetCharacter(CharacterType.StylishPig).isAvailable = true; });
+		MenuSave(d => d.GetCharacter(CharacterType.StylishPig).isAvailable = true);
 		Random.InitState(7);
-		GameObject scene = Launch();
-		while (Game.EnvironmentMenu.PlatformRotator.GetActivePlatform().asignedCharacter.Type != CharacterType.StylishPig)
-			Click(scene, "Right", 2f);
+		GameObject scene = Turn(Launch(), CharacterType.StylishPig);
 		Click(scene, "Play", 5f);
 		Swipe(Primary.NextDirection);
 		Swipe(Primary.NextDirection);

@@ -24,12 +24,6 @@ public class HazardTests : RunTest
 		};
 	}
 
-	private static void WaitUntil(System.Func<bool> condition, float seconds = 30f)
-	{
-		for (float t = 0f; t < seconds && !condition(); t += 1f / 60f)
-			PlayerLoop.Frame(1f / 60f);
-	}
-
 	// Swipes toward the side where the room's power-up lies; the closed door there sends the pig back.
 	private static Element TakePowerup()
 	{
@@ -48,10 +42,8 @@ public class HazardTests : RunTest
 		Obstacle obstacle = Primary.GeneratedObstacles.Single();
 		Assert.IsType<ObstacleBBQ>(obstacle);
 
-		WaitUntil(() => obstacle.isDangerous);
-		Vector3 way = GameUtility.GetTargetPosition(300f, Primary.NextDirection);
-		Input.Swipe(new Vector2(540f, 960f), new Vector2(540f + way.x, 960f + way.z));
-		PlayerLoop.Run(1f);
+		WaitUntil(() => obstacle.isDangerous, 30f);
+		SwipeNow(Primary.NextDirection, 1f);
 
 		Assert.Equal(1, game.Stats.Deaths.Value);
 		Assert.Equal(DeathReason.BBQ, game.Stats.ReasonForDeath);
@@ -76,10 +68,8 @@ public class HazardTests : RunTest
 		Assert.True(game.CurrentCharacter.Shield.gameObject.activeSelf);
 
 		Obstacle obstacle = Primary.GeneratedObstacles.Single();
-		WaitUntil(() => obstacle.isDangerous);
-		Vector3 way = GameUtility.GetTargetPosition(300f, Primary.NextDirection);
-		Input.Swipe(new Vector2(540f, 960f), new Vector2(540f + way.x, 960f + way.z));
-		PlayerLoop.Run(2.5f);
+		WaitUntil(() => obstacle.isDangerous, 30f);
+		SwipeNow(Primary.NextDirection, 2.5f);
 
 		Assert.Equal(0, game.Stats.Deaths.Value);
 		Assert.Equal(6, game.Stats.Rooms.Value);
@@ -149,11 +139,9 @@ public class HazardTests : RunTest
 	[Fact]
 	public void TheBikersAbilityIsReadyAfterItsCooldownAndRunsThePigOnItsOwn()
 	{
-		GameObject scene = null;
-		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; d.GetCharacter(CharacterType.BadPig).isAvailable = true; });
+		MenuSave(d => d.GetCharacter(CharacterType.BadPig).isAvailable = true);
 		Random.InitState(7);
-		scene = Launch();
-		Click(scene, "Left", 2f);
+		GameObject scene = Turn(Launch(), CharacterType.BadPig);
 		Click(scene, "Play", 5f);
 		Assert.IsType<CharacterBadPig>(game.CurrentCharacter);
 		SpecialAbilityCtrl ability = Game.HUD.GameHud.SpecialAbility;

@@ -15,7 +15,7 @@ public class LaunchTests : SceneTest
 
 		Assert.Equal(EnvironmentType.Menu, Game.Manager.Session.CurrentEnvironment);
 		Assert.Equal("120", TextOf(scene, "Coins"));
-		Assert.Equal(CharacterType.FarmPig, Game.EnvironmentMenu.PlatformRotator.GetActivePlatform().asignedCharacter.Type);
+		Assert.Equal(CharacterType.FarmPig, Front.Type);
 		Assert.Equal("Farm Pig", TextOf(scene, "Name"));
 		Assert.True(Game.Popups.GetPopup<PopupDailyGift>().isOpen);
 		Assert.Equal(1, Game.Popups.AllPopups.Count(p => p.isOpen));

@@ -10,21 +10,10 @@ using Xunit;
 /// </summary>
 public class MenuTests : SceneTest
 {
-	private static Character Front => Game.EnvironmentMenu.PlatformRotator.GetActivePlatform().asignedCharacter;
-
-	// A save with nothing due in the menu.
 	private GameObject Menu(Action<GameSaveData> edit = null)
 	{
-		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; edit?.Invoke(d); });
+		MenuSave(edit);
 		return Launch();
-	}
-
-	private static GameObject Turn(GameObject scene, CharacterType type)
-	{
-		for (int i = 0; i < 4 && Front.Type != type; i++)
-			Click(scene, "Right", 2f);
-		Assert.Equal(type, Front.Type);
-		return scene;
 	}
 
 	private static bool Owns(CharacterType type) => Game.Load().allCharacters.Any(c => c.type == type && c.isAvailable);

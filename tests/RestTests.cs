@@ -22,7 +22,7 @@ public class RestTests : RunTest
 	[Fact]
 	public void RateUsOpensOnceAndYesOpensTheStorePage()
 	{
-		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; d.TotalGamesPlayed = 3; });
+		MenuSave(d => d.TotalGamesPlayed = 3);
 		GameObject scene = Launch();
 		Assert.True(Game.Popups.GetPopup<PopupRateUs>().isOpen);
 		Click(scene, "Yes");
@@ -56,7 +56,7 @@ public class RestTests : RunTest
 	{
 		PlayerPrefs.SetString(Game.GameSettingsId, "{\"NewestVersion\":" + (GameSystemData.GameVersion + 1) + "}");
 		PlayerPrefs.Save();
-		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; });
+		MenuSave();
 		GameObject scene = Launch();
 		Assert.True(Game.Overlay.NewVersion.activeSelf);
 
@@ -91,7 +91,7 @@ public class RestTests : RunTest
 	[Fact]
 	public void TheDebugRunStartsOnTheChosenFloorWithGodMode()
 	{
-		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; });
+		MenuSave();
 		GameObject scene = Launch();
 		Click(scene, "Debug");
 		PopupDebug debug = Game.Popups.GetPopup<PopupDebug>();
@@ -112,7 +112,7 @@ public class RestTests : RunTest
 	[Fact]
 	public void TheDebugCutSceneOpensItsHudAndEnvironment()
 	{
-		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; });
+		MenuSave();
 		GameObject scene = Launch();
 		Click(scene, "Debug");
 		Click(scene, "CutScene");
@@ -133,7 +133,7 @@ public class RestTests : RunTest
 		GameObject scene;
 		try
 		{
-			SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; });
+			MenuSave();
 			scene = Launch();
 		}
 		finally

@@ -18,7 +18,7 @@ public abstract class RunTest : SceneTest
 	protected GameObject StartRun(System.Action<StageDesignData> design = null, System.Action<GameSaveData> save = null)
 	{
 		Random.InitState(7);
-		SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; save?.Invoke(d); });
+		MenuSave(save);
 		GameObject scene = Launch();
 		Click(scene, "Play", 0f);
 		design?.Invoke(Game.Constants.BalancingData.LevelDesign);
@@ -29,9 +29,12 @@ public abstract class RunTest : SceneTest
 	// As a player does, it waits until the hazards of the pig's room are safe for long enough to pass.
 	protected static void Swipe(Direction direction, float seconds = 2.2f)
 	{
-		for (int frame = 0; frame < 300 && Game.EnvironmentGame.RoomController.PrimaryRoom.GeneratedObstacles.Any(o => o.isDangerous || o.PhaseTimeLeft < 0.8f); frame++)
-			PlayerLoop.Frame(1f / 60f);
+		WaitUntil(() => !Primary.GeneratedObstacles.Any(o => o.isDangerous || o.PhaseTimeLeft < 0.8f), 5f);
+		SwipeNow(direction, seconds);
+	}
 
+	protected static void SwipeNow(Direction direction, float seconds)
+	{
 		Vector3 way = GameUtility.GetTargetPosition(300f, direction);
 		Vector2 centre = new Vector2(540f, 960f);
 		Input.Swipe(centre, centre + new Vector2(way.x, way.z));

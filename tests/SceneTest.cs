@@ -38,6 +38,12 @@ public abstract class SceneTest : IDisposable
 		return data;
 	}
 
+	// A save with nothing due in the menu.
+	protected static GameSaveData MenuSave(Action<GameSaveData> edit = null)
+	{
+		return SavedGame(d => { d.DailyRewardContainer.isCollected = true; d.HasSeenNotifPopup = true; edit?.Invoke(d); });
+	}
+
 	protected GameObject Launch(float seconds = 4f)
 	{
 		GameObject scene = GameScene.Load();
@@ -50,6 +56,23 @@ public abstract class SceneTest : IDisposable
 		Button button = scene.GetComponentsInChildren<Button>().First(b => b.name == name && b.IsInteractable());
 		button.Press();
 		PlayerLoop.Run(seconds);
+	}
+
+	protected static void WaitUntil(Func<bool> condition, float seconds)
+	{
+		for (float t = 0f; t < seconds && !condition(); t += 1f / 60f)
+			PlayerLoop.Frame(1f / 60f);
+	}
+
+	protected static Character Front => Game.EnvironmentMenu.PlatformRotator.GetActivePlatform().asignedCharacter;
+
+	// Turns the menu's carousel until the character is at the front.
+	protected static GameObject Turn(GameObject scene, CharacterType type)
+	{
+		for (int i = 0; i < 4 && Front.Type != type; i++)
+			Click(scene, "Right", 2f);
+		Assert.Equal(type, Front.Type);
+		return scene;
 	}
 
 	protected static string TextOf(GameObject scene, string name)
