@@ -26,8 +26,10 @@ public static class GameSceneUI
 
 		PopupManager popups = GameScene.Add<PopupManager>(root, "PopupManager");
 		Transform p = popups.transform;
-		Settings(p);
+		// In the order they stack: a popup opened from another comes after it.
+		DebugPopup(p);
 		Pause(p, popups);
+		Settings(p);
 		DailyGift(p);
 		Achievements(p);
 		AchievementsInGame(p);
@@ -37,7 +39,6 @@ public static class GameSceneUI
 		Continuation(p);
 		Result(p);
 		NoInternet(p);
-		DebugPopup(p);
 
 		HudManager hud = GameScene.Add<HudManager>(root, "HudManager");
 		hud.MenuHud = MenuHud(hud.transform);
@@ -178,6 +179,7 @@ public static class GameSceneUI
 	static void DailyGift(Transform parent)
 	{
 		PopupDailyGift popup = NewPopup<PopupDailyGift>(parent, "Daily gift");
+		popup.userCanCloseThisWindow = false;
 		Transform s = popup.scalerParent.transform;
 		popup.AllRewards = new List<DailyReward>();
 		for (int i = 1; i <= 5; i++)
@@ -189,7 +191,7 @@ public static class GameSceneUI
 			reward.CollectedMark = GameScene.Child(reward.transform, "Collected", false);
 			popup.AllRewards.Add(reward);
 		}
-		Buttons(s, ("Collect", popup.CollectGiftAnywhere), ("Close", popup.Close));
+		GameScene.Button(s, "Collect", popup.CollectGiftAnywhere);
 	}
 
 	static void Achievements(Transform parent)

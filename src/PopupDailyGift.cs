@@ -181,8 +181,8 @@ public class PopupDailyGift : Popup {
     }
 
     /// <summary>
-    /// Collects only today's reward and only if not yet collected, so repeated calls do nothing
-    /// after collection.
+    /// Collects only today's reward and only if not yet collected, then closes the popup, which has
+    /// no other way out.
     /// </summary>
     public void CollectGiftAnywhere()
     {
@@ -196,6 +196,8 @@ public class PopupDailyGift : Popup {
                 AllRewards[i].CollectReward();
             }
         }
+
+        Close();
     }
 
 }

@@ -28,7 +28,6 @@ public class LaunchTests : SceneTest
 		SavedGame(d => { d.coins = 120; d.DailyRewardContainer.collectedDate = Yesterday; });
 		GameObject scene = Launch();
 		Click(scene, "Collect", 3f);
-		Click(scene, "Close");
 		Click(scene, "Settings");
 		Click(scene, "Music");
 		int coins = Game.Manager.Data.coins;

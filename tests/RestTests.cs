@@ -27,8 +27,6 @@ public class RestTests : RunTest
 		Assert.True(Game.Popups.GetPopup<PopupRateUs>().isOpen);
 		Click(scene, "Yes");
 		Assert.Contains("OpenURL: " + StoreUrl, Log.ToString());
-		PlayerLoop.SendToAll("OnApplicationPause", false);
-		PlayerLoop.Run(1f);
 		Assert.False(Game.Popups.GetPopup<PopupRateUs>().isOpen);
 
 		PlayerLoop.Unload();
@@ -85,6 +83,38 @@ public class RestTests : RunTest
 		Assert.True(Game.Popups.GetPopup<PopupContinuation>().isOpen);
 		Back();
 		Assert.True(Game.Popups.GetPopup<PopupContinuation>().isOpen);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void TheBackKeyClosesSettingsOpenedFromPauseAndLeavesTheRunPaused()
+	{
+		GameObject scene = StartRun();
+		Click(scene, "Pause");
+		Click(scene, "Settings");
+		Back();
+		Assert.False(Game.Popups.GetPopup<PopupSettings>().isOpen);
+		Assert.True(Game.Popups.GetPopup<PopupPause>().isOpen && game.GameIsPaused);
+		Back();
+		Assert.False(Game.Popups.GetPopup<PopupPause>().isOpen || game.GameIsPaused);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void TheDailyGiftIsLeftByCollectingItOnly()
+	{
+		SavedGame(d => { d.HasSeenNotifPopup = true; d.DailyRewardContainer.collectedDate = DateTime.Now.AddDays(-1).ToString(); });
+		GameObject scene = Launch();
+		PopupDailyGift gift = Game.Popups.GetPopup<PopupDailyGift>();
+		Back();
+		Assert.True(gift.isOpen);
+		Click(scene, "Collect");
+		Assert.False(gift.isOpen);
+		Assert.Equal(new DailyRewardData().Day2, Game.Manager.Data.coins);
+
+		PlayerLoop.Unload();
+		Launch();
+		Assert.False(Game.Popups.PopupIsOpen);
 		AssertNoErrors();
 	}
 

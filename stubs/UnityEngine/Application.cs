@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application: fixed device facts, a data folder, reachability from a setting, OpenURL that logs.
+// Stand-in for Unity's Application: fixed device facts, a data folder, reachability from a setting, OpenURL that logs and, as a phone does while another app is in front, pauses the scene until the next frame.
 using System;
 using System.IO;
 
@@ -29,7 +29,12 @@ namespace UnityEngine
             }
         }
 
-        public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
+        public static void OpenURL(string url)
+        {
+            Debug.Log("OpenURL: " + url);
+            PlayerLoop.SendToAll("OnApplicationPause", true);
+            PlayerLoop.Post(() => PlayerLoop.SendToAll("OnApplicationPause", false));
+        }
         public static void Quit() => Debug.Log("Application.Quit");
 
         static NetworkReachability Reachability() =>
