@@ -161,10 +161,7 @@ public class AfterDeathTests : RunTest
 	[Fact]
 	public void TheStylishPigsRunCountsItsCoinsDouble()
 	{
-		MenuSave(d => d.GetCharacter(CharacterType.StylishPig).isAvailable = true);
-		Random.InitState(7);
-		GameObject scene = Turn(Launch(), CharacterType.StylishPig);
-		Click(scene, "Play", 5f);
+		GameObject scene = StartRun(character: CharacterType.StylishPig);
 		Swipe(Primary.NextDirection);
 		Swipe(Primary.NextDirection);
 		int coins = game.Stats.Coins.Value;

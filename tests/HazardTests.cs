@@ -139,10 +139,7 @@ public class HazardTests : RunTest
 	[Fact]
 	public void TheBikersAbilityIsReadyAfterItsCooldownAndRunsThePigOnItsOwn()
 	{
-		MenuSave(d => d.GetCharacter(CharacterType.BadPig).isAvailable = true);
-		Random.InitState(7);
-		GameObject scene = Turn(Launch(), CharacterType.BadPig);
-		Click(scene, "Play", 5f);
+		GameObject scene = StartRun(character: CharacterType.BadPig);
 		Assert.IsType<CharacterBadPig>(game.CurrentCharacter);
 		SpecialAbilityCtrl ability = Game.HUD.GameHud.SpecialAbility;
 		Assert.True(ability.transform.GetChild(0).gameObject.activeSelf);

@@ -13,13 +13,15 @@ public abstract class RunTest : SceneTest
 	protected static Room Primary => game.RoomController.PrimaryRoom;
 	protected static Vector3 Pig => game.CurrentCharacter.transform.position;
 
-	// A save with nothing due in the menu, so Play starts the run at once; the level design and the
-	// run's settings can be changed before its rooms are made.
-	protected GameObject StartRun(System.Action<StageDesignData> design = null, System.Action<GameSaveData> save = null)
+	// A save with nothing due in the menu, so Play starts the run at once, with the character if one
+	// is given; the level design and the run's settings can be changed before its rooms are made.
+	protected GameObject StartRun(System.Action<StageDesignData> design = null, System.Action<GameSaveData> save = null, CharacterType? character = null)
 	{
 		Random.InitState(7);
-		MenuSave(save);
+		MenuSave(d => { if (character != null) d.GetCharacter(character.Value).isAvailable = true; save?.Invoke(d); });
 		GameObject scene = Launch();
+		if (character != null)
+			Turn(scene, character.Value);
 		Click(scene, "Play", 0f);
 		design?.Invoke(Game.Constants.BalancingData.LevelDesign);
 		PlayerLoop.Run(5f);
