@@ -22,12 +22,11 @@ public class BoolVariable : ScriptableObject
             return _value;
         }
 
-        // Raises Event on every assignment when one is set, equal values included; UseEvent only
-        // controls whether the field shows in the inspector.
+        // Raises Event on every assignment while UseEvent is on, equal values included.
         set
         {
             _value = value;
-            if (Event != null)
+            if (UseEvent == State.On && Event != null)
             {
                 Event.Raise();
             }

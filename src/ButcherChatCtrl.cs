@@ -61,11 +61,13 @@ public class ButcherChatCtrl : MonoBehaviour
 
     /// <summary>
     /// Cancels this object's pending tweens, meaning the 3 s hide timer, so a new message restarts
-    /// its own timer. Tweens on the image and text objects are not cancelled here.
+    /// its own timer, and the image's and text's slides, so an earlier slide-out cannot hide it.
     /// </summary>
     private void ShowMessage(string txt, bool showAnim, string animButcher)
     {
         LeanTween.cancel(gameObject);
+        LeanTween.cancel(butcherImage);
+        LeanTween.cancel(textContaienr);
         this.text.text = txt;
         container.SetActive(true);
 

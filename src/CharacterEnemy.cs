@@ -101,10 +101,10 @@ public class CharacterEnemy : Character
         {
             currentAnimationSpeed -= Time.deltaTime * 1.25f;
 
-            _Animator.speed = currentAnimationSpeed;
-
             if (currentAnimationSpeed < 1.0f)
                 currentAnimationSpeed = 1.0f;
+
+            _Animator.speed = currentAnimationSpeed;
         }
 
         if (!isCought)
@@ -282,6 +282,8 @@ public class CharacterEnemy : Character
                 return;
 
             waitForPowerupOff = false;
+            // The points that came while frozen are stale; the run restarts from the pig.
+            routePoints.Clear();
         }
 
         isCought = false;

@@ -56,9 +56,9 @@ public class CharacterSelectionCtrl : MonoBehaviour {
         {
             doScrolling = false;
             doCentering = true;
-            // On release, glide toward the character whose world position is nearest the slider's
-            // own position.
-            centeringTarget = FindTarget(SliderParent.transform.position);
+            // On release, glide to the slider position that shows the character nearest
+            // MainPosition, the same spot that UpdatePositions gives it.
+            centeringTarget = SliderParent.transform.position - FindTarget(MainPosition.position);
         }
         if (Input.GetMouseButtonDown(0))
         {
@@ -131,12 +131,14 @@ public class CharacterSelectionCtrl : MonoBehaviour {
 
     public void ChangeCharacterRight()
     {
-        currentCharacter += 1;
+        if (currentCharacter < Characters.Count - 1)
+            currentCharacter += 1;
     }
 
     public void ChangeCharacterLeft()
     {
-        currentCharacter -= 1;
+        if (currentCharacter > 0)
+            currentCharacter -= 1;
     }
 
     public void UpdatePositions()
@@ -169,28 +171,40 @@ public class CharacterSelectionCtrl : MonoBehaviour {
     public void SelectChar1()
     {
         if (Application.isPlaying)
+        {
+            currentCharacter = 0;
             SliderParent.transform.localPosition = new Vector3(-(0 * characterDistance), 0, 0);
+        }
     }
 
     [Button]
     public void SelectChar2()
     {
         if (Application.isPlaying)
+        {
+            currentCharacter = 1;
             SliderParent.transform.localPosition = new Vector3(-(1 * characterDistance), 0, 0);
+        }
     }
 
     [Button]
     public void SelectChar3()
     {
         if (Application.isPlaying)
+        {
+            currentCharacter = 2;
             SliderParent.transform.localPosition = new Vector3(-(2 * characterDistance), 0, 0);
+        }
     }
 
     [Button]
     public void SelectChar4()
     {
         if (Application.isPlaying)
+        {
+            currentCharacter = 3;
             SliderParent.transform.localPosition = new Vector3(-(3 * characterDistance), 0, 0);
+        }
     }
 
 }

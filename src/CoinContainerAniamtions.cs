@@ -88,7 +88,6 @@ public class CoinContainerAniamtions : MonoBehaviour
         if (this._coins == 0)
         {
             this.coinsText.text = "0";
-            return;
         }
         if (this.currentVisualPoints < this._coins)
         {

@@ -58,11 +58,10 @@ public class CoinsCtrlResult : MonoBehaviour
         {
             return;
         }
-        // A zero target shows "0" and keeps countIt on, so Hide never runs for a zero target.
+        // A zero target shows "0" and goes on to Hide.
         if (this._coins == 0)
         {
             this.coinsText.text = "0";
-            return;
         }
         if (this.currentVisualPoints < this._coins)
         {

@@ -267,8 +267,8 @@ public class FyberManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Audio comes back on after any non-banner ad, whatever the result, including the user's
-    /// previous mute choice, because both states are forced to true.
+    /// Audio comes back on after any non-banner ad, whatever the result: the session's states go
+    /// back to true, and the player's own music and sound settings in the save still apply.
     /// </summary>
     private void OnAdFinished(AdResult result)
     {

@@ -115,7 +115,7 @@ public class FyberRewaded : MonoBehaviour {
                 Debug.Log("Update/timeout >= " + _timeToWait);
 
                 isRewardedLoadingHappening = false;
-                CloseLoadWindow();
+                AbortRewardedAd();
               
 
             }

@@ -144,6 +144,7 @@ public static class GameSceneUI
 	{
 		if (variable.Event == null)
 			variable.Event = ScriptableObject.CreateInstance<GameEvent>();
+		variable.UseEvent = State.On;
 		GameEventListener listener = go.AddComponent<GameEventListener>();
 		listener.Event = variable.Event;
 		listener.Response = new UnityEvent();

@@ -54,6 +54,7 @@ public class InputCtrl : MonoBehaviour
                         // 0.3 s counts, but 120 px in 0.6 s does not.
                         if (this.isSwipe && gestureTime < this.maxSwipeTime && gestureDist > this.minSwipeDist)
                         {
+                            this.isSwipe = false;
                             Vector2 direction = touch.position - this.fingerStartPos;
                             Vector2 swipeType = Vector2.zero;
 

@@ -22,12 +22,12 @@ public class IntVariable : ScriptableObject
             return _value;
         }
 
-        // Raises Event on every assignment when one is set, equal values included, so ++ on Value
-        // raises once per increment.
+        // Raises Event on every assignment while UseEvent is on, equal values included, so ++ on
+        // Value raises once per increment.
         set
         {
             _value = value;
-            if (Event != null)
+            if (UseEvent == State.On && Event != null)
             {
                 Event.Raise();
             }

@@ -48,8 +48,7 @@ public class LoadingCtrl : MonoBehaviour
         }
         else
         {
-            // Unlike LoadMenu, this path does not turn on ClickBlocker, so input is not blocked
-            // while the cover grows.
+            ClickBlocker.SetActive(true);
             Circle.SetActive(true);
             HogRun.SetActive(true);
             Circle.transform.localScale = Vector3.zero;

@@ -545,14 +545,13 @@ public class Room : WorldObject
 
         if (PreviousDirection != Direction.Unknown)
         {
-            availableDirections.RemoveAll(m => m == PreviousDirection);
+            availableDirections.RemoveAll(m => m == PreviousDirectionNormalized);
         }
 
         return availableDirections[UnityEngine.Random.Range(0, availableDirections.Count)];
     }
     /// <summary>
-    /// Leaves out both the entry direction and the hazard direction. The comparison uses raw
-    /// values, not normalized ones.
+    /// Leaves out both the entry direction and the hazard direction, normalized as the doors are.
     /// </summary>
     protected List<Direction> GetFreeDirections()
     {
@@ -560,7 +559,7 @@ public class Room : WorldObject
 
         for (int i = 0; i < Essensials.AvailableDirections.Length; i++)
         {
-            if (Essensials.AvailableDirections[i].direction != PreviousDirection && Essensials.AvailableDirections[i].direction != ObstacleDirection )
+            if (Essensials.AvailableDirections[i].direction != PreviousDirectionNormalized && Essensials.AvailableDirections[i].direction != ObstacleDirectionNormalized )
             {
                 availableDirections.Add(Essensials.AvailableDirections[i].direction);
             }

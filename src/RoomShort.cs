@@ -182,7 +182,8 @@ public class RoomShort : Room
 		else
 		{
 			//Room has obstacle
-			list2.Add(ObstacleDirection);
+			if (ObstacleDirection != Direction.Unknown)
+				list2.Add(ObstacleDirection);
 			//5.Generate Normal coins based on CoinsDropChance
 			if (stage.simpleCoinsLogicOverride)
 			{

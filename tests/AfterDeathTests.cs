@@ -99,6 +99,14 @@ public class AfterDeathTests : RunTest
 		Assert.Equal(10, Game.Manager.Data.coins);
 		Assert.True(Offer.isOpen);
 		Assert.True(game.GameIsPaused);
+
+		// Unpaid, the video is offered; an ad that never answers ends the wait with the coins offer.
+		Assert.Equal(PopupContinuation.ActiveTemplate.Ad, Offer.activeTempalte);
+		FyberManager.Instance.enabled = false;
+		Click(scene, "Continue", 11f);
+		Assert.False(Game.Overlay.InappLoading.activeSelf);
+		Assert.Equal(PopupContinuation.ActiveTemplate.Coins, Offer.activeTempalte);
+		Assert.True(Game.Popups.GetPopup<PopupNoInternet>().isOpen);
 		AssertNoErrors();
 	}
 
@@ -110,6 +118,13 @@ public class AfterDeathTests : RunTest
 		Click(scene, "NoThanks", 2f);
 		Assert.False(Offer.isOpen);
 		Assert.True(Game.Popups.GetPopup<PopupResult>().isOpen);
+		// A run and a balance of no coins still show the balance, then hide it.
+		GameObject balance = Game.Popups.GetPopup<PopupResult>().resultCoins.gameObject;
+		Assert.Equal(0, game.Stats.Coins.Value + Game.Manager.Data.coins);
+		WaitUntil(() => balance.activeSelf, 3f);
+		Assert.True(balance.activeSelf);
+		PlayerLoop.Run(3f);
+		Assert.False(balance.activeSelf);
 
 		Click(scene, "Restart", 8f);
 		Assert.Equal(0, game.Stats.Rooms.Value);

@@ -35,7 +35,10 @@ public class MenuTests : SceneTest
 
 		Turn(scene, CharacterType.SuperPig);
 		Assert.False(Game.HUD.MenuHud.UnlockButton.gameObject.activeSelf);
-		Click(scene, "Play", 5f);
+		Click(scene, "Play", 0f);
+		Assert.True(Game.Overlay._Loading.ClickBlocker.activeSelf);
+		PlayerLoop.Run(5f);
+		Assert.False(Game.Overlay._Loading.ClickBlocker.activeSelf);
 		Assert.IsType<CharacterSuperPig>(Game.EnvironmentGame.CurrentCharacter);
 		AssertNoErrors();
 	}

@@ -67,8 +67,29 @@ public class RunTests : RunTest
 		PlayerLoop.Run(1f);
 		Assert.Equal("600", Game.HUD.GameHud.GetComponentsInChildren<TextMeshProUGUI>().First(t => t.name == "Score").text);
 		Assert.Equal(game.Stats.Coins.Value.ToString(), Game.HUD.GameHud.gameCoins.TextUpdator.GetComponent<TextMeshProUGUI>().text);
+		game.Stats.Points.UseEvent = State.Off;
+		game.Stats.Points.Value = 700;
+		PlayerLoop.Run(1f);
+		Assert.Equal("600", Game.HUD.GameHud.GetComponentsInChildren<TextMeshProUGUI>().First(t => t.name == "Score").text);
 		Assert.True(entered.Distinct().Count() < entered.Count);
 		Assert.Equal(2, game.ActiveGameIndexing.stageIndexing);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void ASwipeThatRestsBeforeTheFingerLiftsCountsOnce()
+	{
+		StartRun();
+		int swipes = 0;
+		Game.Events.OnSwipe += d => swipes++;
+		Vector3 way = GameUtility.GetTargetPosition(300f, Primary.NextDirection);
+		Vector2 centre = new Vector2(540f, 960f), end = centre + new Vector2(way.x, way.z);
+		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Stationary, TouchPhase.Stationary, TouchPhase.Ended })
+		{
+			Input.InjectTouch(phase, phase == TouchPhase.Began ? centre : end);
+			PlayerLoop.Frame(1f / 60f);
+		}
+		Assert.Equal(1, swipes);
 		AssertNoErrors();
 	}
 
