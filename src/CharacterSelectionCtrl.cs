@@ -173,7 +173,7 @@ public class CharacterSelectionCtrl : MonoBehaviour {
         if (Application.isPlaying)
         {
             currentCharacter = 0;
-            SliderParent.transform.localPosition = new Vector3(-(0 * characterDistance), 0, 0);
+            UpdatePositions();
         }
     }
 
@@ -183,7 +183,7 @@ public class CharacterSelectionCtrl : MonoBehaviour {
         if (Application.isPlaying)
         {
             currentCharacter = 1;
-            SliderParent.transform.localPosition = new Vector3(-(1 * characterDistance), 0, 0);
+            UpdatePositions();
         }
     }
 
@@ -193,7 +193,7 @@ public class CharacterSelectionCtrl : MonoBehaviour {
         if (Application.isPlaying)
         {
             currentCharacter = 2;
-            SliderParent.transform.localPosition = new Vector3(-(2 * characterDistance), 0, 0);
+            UpdatePositions();
         }
     }
 
@@ -203,7 +203,7 @@ public class CharacterSelectionCtrl : MonoBehaviour {
         if (Application.isPlaying)
         {
             currentCharacter = 3;
-            SliderParent.transform.localPosition = new Vector3(-(3 * characterDistance), 0, 0);
+            UpdatePositions();
         }
     }
 

@@ -65,12 +65,12 @@ public class RunTests : RunTest
 		}
 
 		PlayerLoop.Run(1f);
-		Assert.Equal("600", Game.HUD.GameHud.GetComponentsInChildren<TextMeshProUGUI>().First(t => t.name == "Score").text);
+		Assert.Equal("600", TextOf(Game.HUD.GameHud.gameObject, "Score"));
 		Assert.Equal(game.Stats.Coins.Value.ToString(), Game.HUD.GameHud.gameCoins.TextUpdator.GetComponent<TextMeshProUGUI>().text);
 		game.Stats.Points.UseEvent = State.Off;
 		game.Stats.Points.Value = 700;
 		PlayerLoop.Run(1f);
-		Assert.Equal("600", Game.HUD.GameHud.GetComponentsInChildren<TextMeshProUGUI>().First(t => t.name == "Score").text);
+		Assert.Equal("600", TextOf(Game.HUD.GameHud.gameObject, "Score"));
 		Assert.True(entered.Distinct().Count() < entered.Count);
 		Assert.Equal(2, game.ActiveGameIndexing.stageIndexing);
 		AssertNoErrors();
