@@ -84,7 +84,7 @@ public class ButcherChatCtrl : MonoBehaviour
             this.textContaienr.GetComponent<RectTransform>().localPosition = v;
             LeanTween.moveX(this.textContaienr.GetComponent<RectTransform>(), originTextPos.x, 0.4f).setEaseInCirc();
             // Voice and facial trigger wait 0.4 s, until the text has finished sliding in.
-            LeanTween.delayedCall(0.4f, (System.Action<object>)((obj) =>
+            LeanTween.delayedCall(0.4f, obj =>
             {
                 if (Game.Manager.Session.gameTheme != GameTheme.Christmas)
                 {
@@ -97,7 +97,7 @@ public class ButcherChatCtrl : MonoBehaviour
                 
                 butcherAnimator.Rebind();
                 butcherAnimator.SetTrigger(animButcher);
-            }));
+            });
         }
         else
         {

@@ -237,14 +237,14 @@ public class CharacterPlayer : Character
         }
         else if (hitObj is ObstacleCollider)
         {
-            ObstacleCollider obsCol = ((ObstacleCollider)hitObj);
+            ObstacleCollider obsCol = (ObstacleCollider)hitObj;
             Obstacle obs = obsCol.ReferencedObject as Obstacle;
             // Obstacles with collision turned off are passed through without a catch.
             if (!obs.HasCollisionEnabled)
             {
                 return;
             }
-            Game.EnvironmentGame.OnPlayerCatchedByObstacle(((ObstacleCollider)hitObj).ReferencedObject);
+            Game.EnvironmentGame.OnPlayerCatchedByObstacle(obsCol.ReferencedObject);
         }
         else if (hitObj is ElementCoin)
         {

@@ -37,8 +37,8 @@ public class CoinsCtrl : MonoBehaviour
         {
             // Rate is twice the remaining gap, clamped to 5..100000 per second, e.g. 50 coins left
             // gives 100/s. Only increases animate.
-            this.pointCounter += Time.deltaTime * Mathf.Clamp((float)(this.CurrentGameCoins - this.pointCounter) * 2f, 5f, 100000f);
-            if (this.pointCounter > (float)this.CurrentGameCoins)
+            this.pointCounter += Time.deltaTime * Mathf.Clamp((this.CurrentGameCoins - this.pointCounter) * 2f, 5f, 100000f);
+            if (this.pointCounter > this.CurrentGameCoins)
             {
                 this.pointCounter = this.CurrentGameCoins;
             }
@@ -86,7 +86,7 @@ public class CoinsCtrl : MonoBehaviour
         {
             this.currentVisualPoints = this.CurrentGameCoins;
             this.CoinsText.text = this.currentVisualPoints.ToString();
-            this.pointCounter = (float)this.currentVisualPoints;
+            this.pointCounter = this.currentVisualPoints;
         }
     }
 }

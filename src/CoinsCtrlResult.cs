@@ -25,7 +25,7 @@ public class CoinsCtrlResult : MonoBehaviour
         this.currentVisualPoints = exCoins;
         // The counter starts from the existing coins, so StartAdd counts up from here rather than
         // from zero.
-        this.pointCounter = (float)exCoins;
+        this.pointCounter = exCoins;
         this.countIt = false;
     }
 
@@ -43,7 +43,7 @@ public class CoinsCtrlResult : MonoBehaviour
 
     public void Hide()
     {
-        LeanTween.alphaCanvas(base.GetComponent<CanvasGroup>(), 0f, 0.5f).setOnComplete(new System.Action(this.HideInstant)).setDelay(0.5f);
+        LeanTween.alphaCanvas(base.GetComponent<CanvasGroup>(), 0f, 0.5f).setOnComplete(this.HideInstant).setDelay(0.5f);
     }
 
     private void Awake()

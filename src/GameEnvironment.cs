@@ -94,7 +94,7 @@ public class GameEnvironment : EnvironmentManagerBase {
 
 	public CharacterType SelectedCharacter {
 		// None maps to FarmPig.
-		get { return (CharacterType)(_selectedCharacter == CharacterType.None ? CharacterType.FarmPig : _selectedCharacter); 	}	// an unset selection gives FarmPig (the default character, owned by a new save)
+		get { return _selectedCharacter == CharacterType.None ? CharacterType.FarmPig : _selectedCharacter; 	}	// an unset selection gives FarmPig (the default character, owned by a new save)
 	}
 	
 	private CharacterEnemy _butcher;
@@ -1354,7 +1354,7 @@ public class GameEnvironment : EnvironmentManagerBase {
 			if (CurrentCharacter != null && Stats.GameTime.Value > 1f)
 			{
 				string character = GameUtility.GetCharacterLoggingName(CurrentCharacter.Type);
-				Game.Manager.AnalyticsCtrl.LogCompletedRun((int)Stats.Coins.Value, (int)Stats.Points.Value, (int)Stats.Rooms.Value, (int)Stats.Deaths.Value, character, (int)Stats.GameTime.Value, Stats.ReasonForDeath);
+				Game.Manager.AnalyticsCtrl.LogCompletedRun(Stats.Coins.Value, Stats.Points.Value, Stats.Rooms.Value, Stats.Deaths.Value, character, (int)Stats.GameTime.Value, Stats.ReasonForDeath);
 			}
 		}
 	}

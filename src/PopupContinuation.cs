@@ -48,7 +48,7 @@ public class PopupContinuation : Popup {
         lastContinuationStep = contiStep;
         // Fraction of the floor cleared, e.g. room 3 of 8 gives 0.375; maxRoomsInFloor of zero
         // divides by zero and yields infinity or NaN.
-        sliderPercentage = 1f / (float)maxRoomsInFloor * (float)currentRoomInFloor;
+        sliderPercentage = 1f / maxRoomsInFloor * currentRoomInFloor;
     }
 
     public void OnExit()

@@ -404,11 +404,11 @@ public class PopupResult : Popup
 		{
 			if (_coins > 0)
 			{
-				LeanTween.delayedCall(0.7f, new Action(OnExitNow));
+				LeanTween.delayedCall(0.7f, OnExitNow);
 			}
 			else
 			{
-				LeanTween.delayedCall(0.2f, new Action(OnExitNow));
+				LeanTween.delayedCall(0.2f, OnExitNow);
 			}
 		}
 	}
@@ -417,12 +417,12 @@ public class PopupResult : Popup
 	{
 		resultCoins.Show(_exGameCoins);
 		// The displayed total starts counting up 1 s later, roughly as the flying coins arrive.
-		LeanTween.delayedCall(1f, new Action(RunAddingToCoins));
+		LeanTween.delayedCall(1f, RunAddingToCoins);
 		Game.Overlay.CoinAnimations.RunNewCoinAnimation(_coins, scalerParent.transform, CoinContainer.coinObj.transform.position, resultCoins.TargetObj.transform.position);
 		if (_doubleCoins)
 		{
 			// The second burst starts 0.35 s after the first so the two do not overlap.
-			LeanTween.delayedCall(0.35f, new Action(RunDoubleLogicTwice));
+			LeanTween.delayedCall(0.35f, RunDoubleLogicTwice);
 		}
 	}
 

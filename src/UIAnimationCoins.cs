@@ -85,7 +85,7 @@ public class UIAnimationCoins : MonoBehaviour
 		{
 			// Each coin gets an evenly spaced fraction from 0 up to just under 1; with 5 coins
 			// that is 0, 0.2, 0.4, 0.6 and 0.8.
-			float koeficent = 1f / (float)totalToRun * (float)i;
+			float koeficent = 1f / totalToRun * i;
 			specialSound.Play();
 			CoinAnimationItem coin = Game.Overlay.CoinAnimations.GetCoin();
 			coin.RunAchievementCollectLogic(parent, startPos, endPos, koeficent);
@@ -117,7 +117,7 @@ public class UIAnimationCoins : MonoBehaviour
 		int totalToRun = (int)Mathf.Clamp(am, 5f, 25f);
 		for (int i = 0; i < totalToRun; i++)
 		{
-			float koeficent = 1f / (float)totalToRun * (float)i;
+			float koeficent = 1f / totalToRun * i;
 			specialSound.Play();
 			CoinAnimationItem coin = Game.Overlay.CoinAnimations.GetCoin();
 			coin.RunAchievementCollectLogic(base.transform, startingPoint.position, CenteredTransform.position, koeficent);
