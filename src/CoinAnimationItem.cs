@@ -31,8 +31,7 @@ public class CoinAnimationItem : MonoBehaviour
             // The timer is the lerp factor, so the coin goes in a straight line from start to end
             // and the curve bends it sideways along X.
             Vector3 position = Vector3.Lerp(this._startPos, this._endPos, this._timer);
-            float d = Game.Constants.achievementCoinCurve.Evaluate(this._timer);
-            position.x -= d * this.koeficentNew;
+            position.x -= Game.Constants.achievementCoinCurve.Evaluate(this._timer) * this.koeficentNew;
             base.transform.position = position;
             base.transform.RotateAround(Vector3.forward, -0.1f);
             // Shrinks by 0.001 per frame down to 0.5, so the shrink rate depends on frame rate,

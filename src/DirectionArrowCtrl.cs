@@ -15,8 +15,7 @@ public class DirectionArrowCtrl : MonoBehaviour
     {
         LeanTween.cancel(this.ArrowObj.gameObject);
 
-        Vector3 a = GetAngleByDirection(dir);
-        this.ArrowObj.GetComponent<RectTransform>().localEulerAngles = a;
+        this.ArrowObj.GetComponent<RectTransform>().localEulerAngles = GetAngleByDirection(dir);
         this.ArrowObj.color = arrowColor;
     }
 

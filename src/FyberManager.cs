@@ -43,15 +43,9 @@ public class FyberManager : MonoBehaviour
 
             InstallReporter.Create(androidAppId).Report();
 
-            string AppId = string.Empty;
-            string SecToken = string.Empty;
-
             // Only the Android id and token are passed to the SDK, on every platform; the iOS
             // fields are never read here.
-            AppId = androidAppId;
-            SecToken = androidSecToken;
-
-            Settings settings = Fyber.With(AppId).WithSecurityToken(SecToken).Start();
+            Fyber.With(androidAppId).WithSecurityToken(androidSecToken).Start();
         }
         else
         {

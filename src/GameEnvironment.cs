@@ -1328,8 +1328,7 @@ public class GameEnvironment : EnvironmentManagerBase {
 	{
 		// roomInFloor 10 gives 0.4 and a multiplier of 0.92. Mathf.Lerp clamps its factor, so from
 		// room 25 of a floor onward the multiplier stays at 0.95.
-		float val = (0.04f * (ActiveGameIndexing.roomInFloor));
-		butcherSpeedMultiplier = Mathf.Lerp(0.9f, .95f, val);
+		butcherSpeedMultiplier = Mathf.Lerp(0.9f, .95f, 0.04f * ActiveGameIndexing.roomInFloor);
 	}
 	
 

@@ -8,7 +8,6 @@ public static class GameUtility
     /// </summary>
     public static Vector3 GetTargetPosition(float distance, Direction dir)
     {
-        Vector3 vector = Vector3.zero;
         switch (dir)
         {
             case Direction.Up:

@@ -448,10 +448,9 @@ public class PopupContinuation : Popup {
 
     void UpdateVisualTimer()
     {
-        float zen = timerTime;
         // Runs from 0 to 1 over ten seconds, e.g. 4 s left gives 0.6, turning the first hand 160
         // to -200 degrees and the second 160 to -3440.
-        float multiplier = 1f - (zen / maxTimerTime);
+        float multiplier = 1f - (timerTime / maxTimerTime);
         clock1.transform.localEulerAngles = new Vector3(0, 0, Mathf.Lerp(startRotation, endRotation, multiplier));
         clock2.transform.localEulerAngles = new Vector3(0, 0, Mathf.Lerp(startRotation, endRotSecibd, multiplier));
     }

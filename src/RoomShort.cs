@@ -153,8 +153,7 @@ public class RoomShort : Room
 			//Depending on ObstacleDirection and NextDirection
 			//One of the 2 remaining pickupSpots should be taken
 			var availableSpots = list2.Where(m => m != NextDirection && m != ObstacleDirection && m != PreviousDirection).ToList();
-			int rn = Random.Range(0, availableSpots.Count);
-			Direction randomDir = availableSpots[rn];
+			Direction randomDir = availableSpots[Random.Range(0, availableSpots.Count)];
 			//Need to remove the direction and leave only 3 spots available
 			list2.Remove(randomDir);
 
@@ -335,8 +334,7 @@ public class RoomShort : Room
 		Elements.Add(element);
 		element.transform.SetParent(transform);
 		element.transform.position = Vector3.zero;
-		Vector3 sp = GameUtility.GetObstaclePositionByDirection(d);
-		element.transform.localPosition = sp;
+		element.transform.localPosition = GameUtility.GetObstaclePositionByDirection(d);
 		element.gameObject.SetActive(true);
 	}
 

@@ -43,8 +43,7 @@ public class StageDesignData
     {
         if (gameFloor > 8)
         {
-            int temp = gameFloor - 8;
-            int i = temp - 1;
+            int i = gameFloor - 8 - 1;
 
             int number = (int)Mathf.Floor(i / 4f);
             i -= number * 4;
@@ -77,9 +76,7 @@ public class StageDesignData
 
         GameFloor floor = AllFloors[floorToUse];
 
-        GameStage stage = floor.AllStages[stageId - 1];
-
-        return stage;
+        return floor.AllStages[stageId - 1];
     }
 }
 

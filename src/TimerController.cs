@@ -82,15 +82,12 @@ public class TimerController : MonoBehaviour
 			return;
 		}
 
-        float perc = 0;
-
 		if (activePowerup != PowerupType.None)
 		{
 			powerupTimer += Time.deltaTime;
             // Fill goes from 0 to 1 over the duration. For example, 5 s into a 10 s IceBlock gives
             // 0.5.
-            perc = (1f/PowerupTime) * powerupTimer;
-            PowerupTimer.fillAmount = perc;
+            PowerupTimer.fillAmount = (1f/PowerupTime) * powerupTimer;
 			if (powerupTimer >= PowerupTime)
 			{
 				EndPowerup();

@@ -78,9 +78,8 @@ public class UIAnimationCoins : MonoBehaviour
 
 	private IEnumerator DelayedSpawnNew (int coinAmount, Transform parent, Vector3 startPos, Vector3 endPos)
 	{
-		float am = (float)coinAmount / 10f;
 		// One coin per ten, kept between 5 and 25: 30 coins gives 5 and 400 gives 25.
-		int totalToRun = (int)Mathf.Clamp(am, 5f, 25f);
+		int totalToRun = (int)Mathf.Clamp(coinAmount / 10f, 5f, 25f);
 		for (int i = 0; i < totalToRun; i++)
 		{
 			// Each coin gets an evenly spaced fraction from 0 up to just under 1; with 5 coins
@@ -113,8 +112,7 @@ public class UIAnimationCoins : MonoBehaviour
 		{
 			startingPoint = CenterStart;
 		}
-		float am = (float)coinAmount / 10f;
-		int totalToRun = (int)Mathf.Clamp(am, 5f, 25f);
+		int totalToRun = (int)Mathf.Clamp(coinAmount / 10f, 5f, 25f);
 		for (int i = 0; i < totalToRun; i++)
 		{
 			float koeficent = 1f / totalToRun * i;

@@ -26,9 +26,8 @@ public class UIProgressBar : MonoBehaviour
 		text.text = string.Format("{0}/{1}", current, total);
 		// A 300-wide bar at 3/10 gets width 90. With total 0 the division gives infinity, or NaN
 		// when current is also 0.
-		float d = maxWidth / total * current;
 		Vector2 sizeDelta = overlay.GetComponent<RectTransform>().sizeDelta;
-		sizeDelta.x = d;
+		sizeDelta.x = maxWidth / total * current;
 		overlay.GetComponent<RectTransform>().sizeDelta = sizeDelta;
 	}
 }
