@@ -46,37 +46,38 @@ public class Achievement : MonoBehaviour
     }
     /// <summary>
     /// Shows the level after the highest claimed one: level 0 when none is claimed, the last level
-    /// once all are claimed. With 3 levels and 0 and 1 claimed, loops is 1 and level 2 is shown.
+    /// once all are claimed. With 3 levels and 0 and 1 claimed, lastClaimedIndex is 1 and level 2
+    /// is shown.
     /// </summary>
     public void OnOpenStarted()
     {
 
 
-        int loops = -1;
+        int lastClaimedIndex = -1;
 
         for (int i = 0; i < _saveData.Count; i++)
         {
 
             if (_saveData[i].state == AchievementState.Claimed)
             {
-                loops = i;
+                lastClaimedIndex = i;
             }
         }
 
-        if (loops == -1)
+        if (lastClaimedIndex == -1)
         {
            UpdateData(_saveData[0]);
         }
 
-        int oldToShow = loops+1;
+        int indexToShow = lastClaimedIndex+1;
 
-        if (_saveData.Count > oldToShow)
+        if (_saveData.Count > indexToShow)
         {
-            UpdateData(_saveData[oldToShow]);
+            UpdateData(_saveData[indexToShow]);
         }
         else
         {
-            UpdateData(_saveData[loops]);
+            UpdateData(_saveData[lastClaimedIndex]);
         }
 
     }

@@ -38,8 +38,8 @@ public class CoinAnimationItem : MonoBehaviour
             // not on time.
             if (base.transform.localScale.x > 0.5f)
             {
-                float num = base.transform.localScale.x - 0.001f;
-                base.gameObject.transform.localScale = new Vector3(num, num, num);
+                float scale = base.transform.localScale.x - 0.001f;
+                base.gameObject.transform.localScale = new Vector3(scale, scale, scale);
             }
         }
     }

@@ -42,10 +42,10 @@ public class CoinsCtrl : MonoBehaviour
             {
                 this.pointCounter = this.CurrentGameCoins;
             }
-            int num = Mathf.FloorToInt(this.pointCounter);
-            if (num != this.currentVisualPoints)
+            int wholeCoins = Mathf.FloorToInt(this.pointCounter);
+            if (wholeCoins != this.currentVisualPoints)
             {
-                this.currentVisualPoints = num;
+                this.currentVisualPoints = wholeCoins;
                 this.CoinsText.text = this.currentVisualPoints.ToString();
                 this.ScaleBump();
             }

@@ -102,9 +102,9 @@ public class GameCameraCtrl : MonoBehaviour
     /// <summary>
     /// A new call replaces the remaining duration rather than adding to it.
     /// </summary>
-    public void SkakeCameraFor(float f)
+    public void SkakeCameraFor(float duration)
     {
-        this.shakeDuration = f;
+        this.shakeDuration = duration;
         this.doShake = true;
     }
 

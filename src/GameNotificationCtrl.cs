@@ -67,12 +67,12 @@ public class GameNotificationCtrl : MonoBehaviour
         Debug.Log("Adding completion notif");
 
         // A null result here, from an id with no matching achievement data, throws on
-        // manager.Name.
-        AchievementData manager = Game.Popups.GetPopup<PopupAchievements>().GetById(achievement.Id);
+        // achievementData.Name.
+        AchievementData achievementData = Game.Popups.GetPopup<PopupAchievements>().GetById(achievement.Id);
 
-        string text = string.Format("{0}", manager.Name);
+        string text = string.Format("{0}", achievementData.Name);
 
-        listOfMessages.Add(new TextAnimation(text, Color.white, true, manager.image));
+        listOfMessages.Add(new TextAnimation(text, Color.white, true, achievementData.image));
     }
 
     public void DoTutorialText(string text, Color color)

@@ -89,30 +89,30 @@ public static class GameUtility
     /// </summary>
     public static int[] GetAvailableCornerAnglesByDirection(Direction direction)
     {
-        int[] array = new int[2];
+        int[] angles = new int[2];
         switch (direction)
         {
             case Direction.Up:
-                array[0] = 270;
-                array[1] = 180;
+                angles[0] = 270;
+                angles[1] = 180;
                 break;
             case Direction.Bottom:
-                array[0] = 0;
-                array[1] = 90;
+                angles[0] = 0;
+                angles[1] = 90;
                 break;
             case Direction.Right:
-                array[0] = 0;
-                array[1] = 270;
+                angles[0] = 0;
+                angles[1] = 270;
                 break;
             case Direction.Left:
-                array[0] = 90;
-                array[1] = 180;
+                angles[0] = 90;
+                angles[1] = 180;
                 break;
             default:
                 Debug.LogError("Somethings wrong");
                 break;
         }
-        return array;
+        return angles;
     }
 
     /// <summary>

@@ -54,14 +54,14 @@ public class PlatformRotatorCtrl : MonoBehaviour
 
     private int GetPreviousPositionIndex(int index)
     {
-        int nextIndex = index;
+        int previousIndex = index;
 
-        nextIndex -= 1;
+        previousIndex -= 1;
         // Wraps back: slot 0 goes to 3.
-        if (nextIndex < 0)
-            nextIndex = 3;
+        if (previousIndex < 0)
+            previousIndex = 3;
 
-        return nextIndex;
+        return previousIndex;
     }
 
     private void MovePlatforms(bool toRight)

@@ -36,7 +36,7 @@ public class PopupContinuation : Popup {
 
     private float startRotation = 160;
     private float endRotation = -200;
-    private float endRotSecibd = -3440;
+    private float endRotSecond = -3440;
 
     private int lastTimerValue = 10;
     private float audioTimer = 0.25f;
@@ -212,10 +212,10 @@ public class PopupContinuation : Popup {
         lastTimerValue = 10;
 
         Vector2 origSizeDelta = PigSlider.sizeDelta;
-        float maxYPos = 587;
+        float maxExtraWidth = 587;
         // Bar widens from 50 to 75 plus 587 times the cleared fraction, e.g. 0.5 gives 368.5, over
         // one second.
-        origSizeDelta.x = (maxYPos * sliderPercentage) + 75;
+        origSizeDelta.x = (maxExtraWidth * sliderPercentage) + 75;
         LeanTween.size(PigSlider, origSizeDelta, 1);
     }
 
@@ -452,6 +452,6 @@ public class PopupContinuation : Popup {
         // to -200 degrees and the second 160 to -3440.
         float multiplier = 1f - (timerTime / maxTimerTime);
         clock1.transform.localEulerAngles = new Vector3(0, 0, Mathf.Lerp(startRotation, endRotation, multiplier));
-        clock2.transform.localEulerAngles = new Vector3(0, 0, Mathf.Lerp(startRotation, endRotSecibd, multiplier));
+        clock2.transform.localEulerAngles = new Vector3(0, 0, Mathf.Lerp(startRotation, endRotSecond, multiplier));
     }
 }

@@ -294,22 +294,22 @@ public class PopupResult : Popup
 		{
 			New[i].gameObject.SetActive(false);
 		}
-		for (int j = 0; j < HgihScore.Length; j++)
+		for (int i = 0; i < HgihScore.Length; i++)
 		{
-			HgihScore[j].gameObject.SetActive(false);
+			HgihScore[i].gameObject.SetActive(false);
 		}
-		for (int i2 = 0; i2 < BubblesAnimators.Length; i2++)
+		for (int i = 0; i < BubblesAnimators.Length; i++)
 		{
-			BubblesAnimators[i2].gameObject.SetActive(false);
+			BubblesAnimators[i].gameObject.SetActive(false);
 		}
 		ScoreContainer.gameObject.SetActive(false);
 		CoinContainer.gameObject.SetActive(false);
 		this.ContinueContainer.gameObject.SetActive(false);
 		LightObj.transform.localScale = Vector3.zero;
 		FinishingParticles.gameObject.SetActive(false);
-		for (int k = 0; k < OhNoes.Length; k++)
+		for (int i = 0; i < OhNoes.Length; i++)
 		{
-			OhNoes[k].gameObject.SetActive(false);
+			OhNoes[i].gameObject.SetActive(false);
 		}
 	}
 

@@ -534,7 +534,7 @@ public class Room : WorldObject
     /// Picks a random door other than the one leading back. If removing the previous direction
     /// leaves the list empty, Random.Range(0, 0) returns 0 and the indexer throws.
     /// </summary>
-    protected Direction SetAvailableDirection()
+    protected Direction GetAvailableDirection()
     {
         List<Direction> availableDirections = new List<Direction>();
 

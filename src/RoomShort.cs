@@ -93,7 +93,7 @@ public class RoomShort : Room
 		{
 			if (next == Direction.Unknown)
 			{
-				NextDirection = SetAvailableDirection();
+				NextDirection = GetAvailableDirection();
 			}
 			else
 			{
@@ -113,9 +113,9 @@ public class RoomShort : Room
 		else
 		{
 			//Free direction
-			List<Direction> list = GetFreeDirections();
+			List<Direction> freeDirections = GetFreeDirections();
 			// GetFreeDirections must return at least one direction here, or the index throws.
-			ObstacleDirection = list[Random.Range(0, list.Count())];
+			ObstacleDirection = freeDirections[Random.Range(0, freeDirections.Count())];
 		}
 
 		//3.Should there be an Obstacle?
@@ -146,26 +146,26 @@ public class RoomShort : Room
 		CreateRoomCorners(stage);
 
 		//Powerups
-		List<Direction> list2 = GetFreeDirections();
+		List<Direction> pickupDirections = GetFreeDirections();
 		// A power-up replaces coins, and only in the first room of a floor.
 		if (stage.PowerupDrop && roomIndex == 1)
 		{
 			//Depending on ObstacleDirection and NextDirection
 			//One of the 2 remaining pickupSpots should be taken
-			var availableSpots = list2.Where(m => m != NextDirection && m != ObstacleDirection && m != PreviousDirection).ToList();
+			var availableSpots = pickupDirections.Where(m => m != NextDirection && m != ObstacleDirection && m != PreviousDirection).ToList();
 			Direction randomDir = availableSpots[Random.Range(0, availableSpots.Count)];
 			//Need to remove the direction and leave only 3 spots available
-			list2.Remove(randomDir);
+			pickupDirections.Remove(randomDir);
 
 			//Which powerup to spawn?
-			int num = 0;
+			int powerupIndex = 0;
 			// With a single entry the index stays 0. An empty list throws on the next lookup.
 			if (floor.AvailablePowerups.Count() > 1)
 			{
-				num = Random.Range(0, floor.AvailablePowerups.Count);
+				powerupIndex = Random.Range(0, floor.AvailablePowerups.Count);
 			}
 
-			PowerupType pt = floor.AvailablePowerups[num];
+			PowerupType pt = floor.AvailablePowerups[powerupIndex];
 			Element elem = null;
 			// A type outside these three leaves elem null, and CreatePickupInDirection then fails
 			// on it.
@@ -182,7 +182,7 @@ public class RoomShort : Room
 		{
 			//Room has obstacle
 			if (ObstacleDirection != Direction.Unknown)
-				list2.Add(ObstacleDirection);
+				pickupDirections.Add(ObstacleDirection);
 			//5.Generate Normal coins based on CoinsDropChance
 			if (stage.simpleCoinsLogicOverride)
 			{
@@ -203,18 +203,16 @@ public class RoomShort : Room
 			}
 			else
 			{
-				int val = list2.Count; //4
-				int val2 = stage.CoinsDropChance;
 				// At most as many sides as are available, e.g. 3 free sides with CoinsDropChance 5
 				// gives 3. The value is used as a count, not a percentage.
-				int opVal = (val2 >= val) ? (val) : (val2);
+				int coinSides = (stage.CoinsDropChance >= pickupDirections.Count) ? pickupDirections.Count : stage.CoinsDropChance;
 				List<Direction> dirs = new List<Direction>();
-				for (int i = 0; i < opVal; i++)
+				for (int i = 0; i < coinSides; i++)
 				{
 					// Picks without replacement, so each side is chosen at most once.
-					int rnd = Random.Range(0, list2.Count);
-					dirs.Add(list2[rnd]);
-					list2.Remove(list2[rnd]);
+					int rnd = Random.Range(0, pickupDirections.Count);
+					dirs.Add(pickupDirections[rnd]);
+					pickupDirections.Remove(pickupDirections[rnd]);
 				}
 
 				for (int i = 0; i < Game.Constants.CoinsSpotsShort.Count(); i++)
@@ -342,24 +340,24 @@ public class RoomShort : Room
 	{
 		base.CreateRoomCorners(stage);
 
-		List<int> list = new List<int>();
+		List<int> angles = new List<int>();
 		// && binds tighter than ||. All four corner angles are used either during the first three
 		// tutorial rooms or when no obstacle was generated.
 		if (totalRoomIndex < 4 && totalRoomIndex > 0 && Game.EnvironmentGame.tutorialIsActive || GeneratedObstacles.Count == 0)
 		{
-			list = new List<int>();
-			list.Add(0);
-			list.Add(90);
-			list.Add(180);
-			list.Add(270);
+			angles = new List<int>();
+			angles.Add(0);
+			angles.Add(90);
+			angles.Add(180);
+			angles.Add(270);
 		}
 		else
 		{
-			list = GameUtility.GetAvailableCornerAnglesByDirection(ObstacleDirection).ToList();
+			angles = GameUtility.GetAvailableCornerAnglesByDirection(ObstacleDirection).ToList();
 		}
 
 		List<GameObject> corners = new List<GameObject>();
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < angles.Count; i++)
 		{
 			// One pooled prop per angle.
 			corners.Add(Game.Manager.ActivePrefabs.GetRandomCornersShort());
@@ -373,9 +371,9 @@ public class RoomShort : Room
 			if (corners[i].GetComponent<CornerWanted>() != null)
 			{
 				GameObject cor = corners[i];
-				if (list.Contains(90))
+				if (angles.Contains(90))
 				{
-					list.Remove(90);
+					angles.Remove(90);
 					cor.gameObject.SetActive(true);
 					cor.transform.SetParent(transform);
 					cor.transform.position = Vector3.zero;
@@ -385,9 +383,9 @@ public class RoomShort : Room
 					corners.Remove(cor);
 					cor.GetComponent<CornerWanted>().Initialize(90);
 				}
-				else if (list.Contains(0))//Up
+				else if (angles.Contains(0))//Up
 				{
-					list.Remove(0);
+					angles.Remove(0);
 					cor.gameObject.SetActive(true);
 					cor.transform.SetParent(transform);
 					cor.transform.position = Vector3.zero;
@@ -411,13 +409,13 @@ public class RoomShort : Room
 			cor.transform.SetParent(transform);
 			cor.transform.position = Vector3.zero;
 			cor.transform.localPosition = Vector3.zero;
-			// Relies on corners and list having the same count after the step above.
-			cor.transform.localEulerAngles = new Vector3(0, list[i], 0);
+			// Relies on corners and angles having the same count after the step above.
+			cor.transform.localEulerAngles = new Vector3(0, angles[i], 0);
 			GeneratedCorners.Add(cor);
 
 			if (cor.GetComponent<CornerWanted>() != null)
 			{
-				cor.GetComponent<CornerWanted>().Initialize(list[i]);
+				cor.GetComponent<CornerWanted>().Initialize(angles[i]);
 			}
 		}
 	}

@@ -41,9 +41,9 @@ public class TimerController : MonoBehaviour
 	public void StartPowerup(PowerupType type)
 	{
         activePowerup = type;
-        PowerupIconContainer g = Game.Manager.CustomAssets.GetPowerupContainer(type);
-        icon.sprite = g.icon;
-        PowerupTimer.sprite = g.background;
+        PowerupIconContainer iconContainer = Game.Manager.CustomAssets.GetPowerupContainer(type);
+        icon.sprite = iconContainer.icon;
+        PowerupTimer.sprite = iconContainer.background;
 		// Starting a new power-up restarts the timer and replaces the current one without calling
 		// EndPowerup.
 		powerupTimer = 0;

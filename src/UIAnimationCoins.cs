@@ -25,14 +25,14 @@ public class UIAnimationCoins : MonoBehaviour
 		// the pool once returned.
 		for (int i = 0; i < 10; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(CoinPrefab);
-			gameObject.transform.SetParent(base.transform);
-			CoinAnimationItem component = gameObject.GetComponent<CoinAnimationItem>();
+			GameObject coinObject = UnityEngine.Object.Instantiate(CoinPrefab);
+			coinObject.transform.SetParent(base.transform);
+			CoinAnimationItem coin = coinObject.GetComponent<CoinAnimationItem>();
 			// hasReturnedToPapa marks a coin as back in the pool, so the same coin is not returned
 			// twice.
-			component.hasReturnedToPapa = true;
-			gameObject.gameObject.SetActive(false);
-			PrefabCollection.Push(component);
+			coin.hasReturnedToPapa = true;
+			coinObject.SetActive(false);
+			PrefabCollection.Push(coin);
 		}
 	}
 
@@ -52,13 +52,13 @@ public class UIAnimationCoins : MonoBehaviour
 			coinAnimationItem.hasReturnedToPapa = false;
 			return coinAnimationItem;
 		}
-		CoinAnimationItem component = UnityEngine.Object.Instantiate(CoinPrefab).GetComponent<CoinAnimationItem>();
-		component.hasReturnedToPapa = false;
-		component.transform.SetParent(base.transform);
+		CoinAnimationItem coin = UnityEngine.Object.Instantiate(CoinPrefab).GetComponent<CoinAnimationItem>();
+		coin.hasReturnedToPapa = false;
+		coin.transform.SetParent(base.transform);
 		// New coins are enabled here, while pooled coins are left for RunAchievementCollectLogic
 		// to enable.
-		component.gameObject.SetActive(true);
-		return component;
+		coin.gameObject.SetActive(true);
+		return coin;
 	}
 
 	public void RunCoinAnimation (int coinAmount)
