@@ -66,7 +66,7 @@ public class GameBalanceData : ScriptableObject
             for (int s = 0; s < _floor.AllStages.Count; s++)
             {
                 GameStage _stage = _floor.AllStages[s];
-                for (int r = 0; r < 5; r++)
+                for (int r = 0; r < ActiveGameRoomIndexing.RoomsInStage; r++)
                 {
                     if (r == 0)
                     {

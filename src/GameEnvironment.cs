@@ -458,7 +458,7 @@ public class GameEnvironment : EnvironmentManagerBase {
 			
 			// Stage 5, room 5, step 2 is the floor exit. JustContinue repeats this test so that a
 			// continue there restores the exit zoom and colliders.
-			if (ActiveGameIndexing.stageIndexing == 5 && ActiveGameIndexing.roomIndexing == 5 && RoomController.PrimaryRoom.roomStep == 2)
+			if (ActiveGameIndexing.stageIndexing == ActiveGameRoomIndexing.StagesInFloor && ActiveGameIndexing.roomIndexing == ActiveGameRoomIndexing.RoomsInStage && RoomController.PrimaryRoom.roomStep == 2)
 			{
 				CameraGame.SetExitZoom();
 				RoomController.PrimaryRoom.ActivateFloorFinishColliders();
@@ -1104,7 +1104,7 @@ public class GameEnvironment : EnvironmentManagerBase {
 		
 		Time.timeScale = 1;
 
-		if (ActiveGameIndexing.stageIndexing == 5 && ActiveGameIndexing.roomIndexing == 5 && RoomController.PrimaryRoom.roomStep == 2)
+		if (ActiveGameIndexing.stageIndexing == ActiveGameRoomIndexing.StagesInFloor && ActiveGameIndexing.roomIndexing == ActiveGameRoomIndexing.RoomsInStage && RoomController.PrimaryRoom.roomStep == 2)
 		{
 			CameraGame.SetExitZoom();
 			RoomController.PrimaryRoom.ActivateFloorFinishColliders();

@@ -32,7 +32,7 @@ public class RoomLong : Room
         GenerateCoins(stage);
         
 
-        if(stageIndex == 5 && roomIndex == 5)
+        if(stageIndex == ActiveGameRoomIndexing.StagesInFloor && roomIndex == ActiveGameRoomIndexing.RoomsInStage)
         {
             CreateExitSign();
         }

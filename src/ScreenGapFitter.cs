@@ -19,8 +19,7 @@ public class ScreenGapFitter : MonoBehaviour
 		if (SystemData.IsIPhoneX())
 		{
 			GetComponent<RectTransform>().offsetMin = new Vector2(GetComponent<RectTransform>().offsetMin.x, fitSize);
-			// The top inset is hardcoded to 85 and does not follow fitSize.
-			GetComponent<RectTransform>().offsetMax = new Vector2(GetComponent<RectTransform>().offsetMax.x, -85);
+			GetComponent<RectTransform>().offsetMax = new Vector2(GetComponent<RectTransform>().offsetMax.x, -fitSize);
 			if (useVisuals)
 			{
 				// The optional filler bars are sized to the same height as the padding.
